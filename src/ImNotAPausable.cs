@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ImNotAPausable : MonoBehaviour
+{
+    void Start () {
+    }
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace peldador.Cydevex.AreaManagement
+{
+    public class AreaDatasourceAttribute : PropertyAttribute
+    {
+        //-------------------------------------------------------
+        // Public Methods
+        //-------------------------------------------------------
+
+        public AreaDatasourceAttribute()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace peldador.Cydevex.Configurations {
+	using UnityEngine;
+
+	public class SeaHorseConfiguration : EnemyConfiguration {
+
+		public float ShotVelocity { get; set; }
+
+	}
+}

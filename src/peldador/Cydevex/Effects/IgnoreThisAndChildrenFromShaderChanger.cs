@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace peldador.Cydevex.Effects
+{
+    public class IgnoreThisAndChildrenFromShaderChanger : MonoBehaviour
+    {
+    }
+}

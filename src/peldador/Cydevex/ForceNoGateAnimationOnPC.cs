@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace peldador.Cydevex {
+    [RequireComponent(typeof(Gate))]
+    public class ForceNoGateAnimationOnPC : MonoBehaviour {
+
+    }
+}

@@ -1,0 +1,39 @@
+using peldador.Cydevex.Characters;
+using UnityEngine;
+
+namespace peldador.Cydevex
+{
+	public class SecretAreaTrigger : MonoBehaviour
+	{
+		private MainCharacter mCurrentlyCollidingChar;
+
+		private void OnTriggerEnter(Collider collider)
+		{
+			ColliderContainer component = collider.GetComponent<ColliderContainer>();
+			if (component != null && component.Owner is MainCharacter)
+			{
+				this.mCurrentlyCollidingChar = (component.Owner as MainCharacter);
+				this.mCurrentlyCollidingChar.AddSecretAreaTrigger(this);
+			}
+		}
+
+		private void OnTriggerExit(Collider collider)
+		{
+			ColliderContainer component = collider.GetComponent<ColliderContainer>();
+			if (component != null && component.Owner is MainCharacter && component.Owner as MainCharacter == this.mCurrentlyCollidingChar)
+			{
+				this.mCurrentlyCollidingChar.RemoveSecretAreaTrigger(this);
+				this.mCurrentlyCollidingChar = null;
+			}
+		}
+
+		private void OnDestroy()
+		{
+			if (this.mCurrentlyCollidingChar != null)
+			{
+				this.mCurrentlyCollidingChar.RemoveSecretAreaTrigger(this);
+				this.mCurrentlyCollidingChar = null;
+			}
+		}
+	}
+}

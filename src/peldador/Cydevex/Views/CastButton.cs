@@ -1,0 +1,14 @@
+/*
+ * Empty component with no members or behaviour.
+ */
+using peldador.Cydevex.Characters.Player;
+using peldador.Utils;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace peldador.Cydevex.Views
+{
+	public class CastButton : MonoBehaviour 
+	{
+	}
+}

@@ -1,0 +1,78 @@
+/*
+ * Tints text and sprite colour targets while a touch is held and puts the earlier colours back
+ * when it ends. Start asks the subclass for the containers once. Each OnTouchBegan re-reads their
+ * current colours, asks the subclass for the pressed colours and applies them, and OnTouchEnded
+ * writes the saved colours back.
+ */
+using UnityEngine;
+
+namespace peldador.Utils.LayerSystem {
+	[RequireComponent(typeof(ITouchable))]
+	public abstract class AbstractColorEffect : ITouchableEffects {
+
+		private const float DARKENING = 100f / 255f;
+		private Color[] INITIAL_COLOR_TEXTS;
+		private Color[] INITIAL_COLOR_SPRITES;
+		private Color[] FINAL_COLOR_TEXTS;
+		private Color[] FINAL_COLOR_SPRITES;
+		private IColorContainer[] mSpriteContainers;
+		private IColorContainer[] mTextContainers;
+
+		protected abstract Color GetFinalTextColor ( Color initialColor );
+
+		protected abstract Color GetFinalSpriteColor ( Color initialColor );
+
+		protected abstract IColorContainer[] GetSpriteContainers ();
+
+		protected abstract IColorContainer[] GetTextContainers ();
+
+		void Start () {
+			mSpriteContainers = GetSpriteContainers();
+			mTextContainers = GetTextContainers();
+		}
+
+		/// <summary>
+		/// Colours are read at every touch rather than in Start, so changes made elsewhere between
+		/// touches become the new resting colour.
+		/// </summary>
+		private void CreateColorVectors () {
+			INITIAL_COLOR_TEXTS = new Color[mTextContainers.Length];
+			FINAL_COLOR_TEXTS = new Color[mTextContainers.Length];
+			for ( int i = 0; i < mTextContainers.Length; i++ ) {
+				FINAL_COLOR_TEXTS[i] = GetFinalTextColor( INITIAL_COLOR_TEXTS[i] = mTextContainers[i].Color );
+			}
+
+			INITIAL_COLOR_SPRITES = new Color[mSpriteContainers.Length];
+			FINAL_COLOR_SPRITES = new Color[mSpriteContainers.Length];
+			for ( int i = 0; i < mSpriteContainers.Length; i++ ) {
+				FINAL_COLOR_SPRITES[i] = GetFinalSpriteColor( INITIAL_COLOR_SPRITES[i] = mSpriteContainers[i].Color );
+			}
+		}
+
+		public override void OnTouchBegan () {
+			CreateColorVectors();
+
+			for ( int i = 0; i < mTextContainers.Length; i++ ) {
+				mTextContainers[i].Color = FINAL_COLOR_TEXTS[i];
+			}
+
+			for ( int i = 0; i < mSpriteContainers.Length; i++ ) {
+				mSpriteContainers[i].Color = FINAL_COLOR_SPRITES[i];
+			}
+		}
+
+		/// <summary>
+		/// Relies on the arrays filled by OnTouchBegan, so a touch must have begun first.
+		/// </summary>
+		public override void OnTouchEnded () {
+			for ( int i = 0; i < mTextContainers.Length; i++ ) {
+				mTextContainers[i].Color = INITIAL_COLOR_TEXTS[i];
+			}
+
+			for ( int i = 0; i < mSpriteContainers.Length; i++ ) {
+				mSpriteContainers[i].Color = INITIAL_COLOR_SPRITES[i];
+			}
+		}
+	}
+
+}
