@@ -142,7 +142,7 @@ namespace peldador.Cydevex {
             return Direction.South;
         }
 
-        public static Direction GetDirectionFromOffset(Vector3 offset) {
+        public static Direction GetDirectionFromOffset(this Vector3 offset) {
             var xSign = Mathf.Sign(offset.x);
 
             if (xSign >= 0) {

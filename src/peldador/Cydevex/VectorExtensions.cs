@@ -88,6 +88,11 @@ namespace peldador.Cydevex
 			return Mathf.Approximately(velocity.x, 0) && Mathf.Approximately(velocity.z, 0);
 		}
 
+		public static bool IsEmpty(this Vector3 vector)
+		{
+			return vector == Vector3.zero;
+		}
+
 		public static Vector3 RemoveY(this Vector3 vector)
 		{
 			vector.y = 0;

@@ -3,8 +3,6 @@
  * sessions and keys are then looked up by session name and key.
  */
 using UnityEngine;
-using peldador.Utils.Exceptions;
-using peldador.Utils.LocalUserCache;
 using System;
 
 namespace peldador.Utils {

@@ -6,8 +6,6 @@
  */
 using UnityEngine;
 using System;
-using peldador.Utils.Exceptions;
-using peldador.Utils.LocalUserCache;
 using System.Runtime.InteropServices;
 
 namespace peldador.Utils {

@@ -6,7 +6,6 @@
  */
 using System;
 using System.Collections.Generic;
-using peldador.Utils.Exceptions;
 using UnityEngine;
 
 namespace peldador.Utils {

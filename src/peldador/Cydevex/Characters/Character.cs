@@ -839,7 +839,7 @@ namespace peldador.Cydevex.Characters
 		}
 
 		public virtual bool OnCharacterHit(Transform referenceTransform, Collider referenceCollider,
-			int damage, float? knockbackDistanceOverride, bool applyStun, Action<Character> afterKnockbackAction)
+			int damage, float? knockbackDistanceOverride = null, bool applyStun = true, Action<Character> afterKnockbackAction = null)
 		{
 			Vector3 lDirection = Position - referenceTransform.position;
 			Vector3 lNormalizedDirection = lDirection.NormalizedIgnoringY ();

@@ -1,7 +1,6 @@
 /*
  * Empty component with no members or behaviour.
  */
-using peldador.Cydevex.Characters.Player;
 using peldador.Utils;
 using UnityEngine;
 using UnityEngine.EventSystems;

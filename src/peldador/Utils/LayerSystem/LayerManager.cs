@@ -1,15 +1,8 @@
-using peldador.Abstraction;
-using peldador.Enum;
-using peldador.Tween.Framework;
-using peldador.Tween.Modifier;
 using peldador.Utils;
 using peldador.Utils.Extensions;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using peldador.Utils.Sound;
-using peldador.Abstraction.Base;
-using peldador.Utils.Notification;
 
 namespace peldador.Utils.LayerSystem {
     public class LayerManager : MonoBehaviour {
@@ -154,7 +147,7 @@ namespace peldador.Utils.LayerSystem {
             return new Vector3(XOffset, YOffset + BASE_HEIGHT + HEIGHT_INC * depth, ZOffset);
         }
 
-        public GameObject AddLayerOnTop(GameObject newLayerObj, bool inputShallNotPass, object dataPack = null,
+        public GameObject AddLayerOnTop(GameObject newLayerObj, bool inputShallNotPass = true, object dataPack = null,
                                         bool unstacking = false, bool listenOnEffects = false, float? forcedDepth = null) {
             // Setando as configurações da câmera
             var camera = newLayerObj.GetComponent<Camera>();

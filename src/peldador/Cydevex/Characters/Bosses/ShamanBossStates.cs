@@ -1,4 +1,3 @@
-using peldador.Utils.StateMachineUtils;
 
 namespace peldador.Cydevex.Characters.Bosses {
 	public class ShamanBossStates : EnemyStates {

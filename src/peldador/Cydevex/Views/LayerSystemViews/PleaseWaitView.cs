@@ -52,7 +52,7 @@ namespace peldador.Cydevex.Views.LayerSystemViews
             {
                 WindowClosedFromInside();
             }
-            LayerManager.Instance.RemoveLayer(gameObject, activateLayerBeneath: true);
+            LayerManager.Instance.RemoveLayer(gameObject, unstackPrevious: true);
         }
 
         private void Update()

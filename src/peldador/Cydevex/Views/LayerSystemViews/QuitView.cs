@@ -26,7 +26,7 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 
         private void Cancel()
         {
-            LayerManager.Instance.RemoveLayer(gameObject, activateLayerBeneath: true);
+            LayerManager.Instance.RemoveLayer(gameObject, unstackPrevious: true);
         }
 
         private void Quit()

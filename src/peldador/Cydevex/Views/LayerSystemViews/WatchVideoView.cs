@@ -265,7 +265,7 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 		{
 			mPleaseWaitView = ViewLoader.Instance.LoadView(ViewsNames.PleaseWaitView).GetComponent<PleaseWaitView>();
 			mPleaseWaitView.WindowClosedFromInside += HandlePleaseWaitWindowClosedFromInside;
-			LayerManager.Instance.AddLayerOnTop(mPleaseWaitView.gameObject, blocksInput:true);
+			LayerManager.Instance.AddLayerOnTop(mPleaseWaitView.gameObject, inputShallNotPass: true);
 		}
 
 		void HandlePleaseWaitWindowClosedFromInside ()
