@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System;
 using peldador.Utils;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 using peldador.Cydevex.Effects;
 
 public class PurchaseManager : IStoreListener

@@ -2,7 +2,6 @@ using peldador.Cydevex.LevelManagement;
 using peldador.Utils;
 using System;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 using UnityEngine.SocialPlatforms;
 
 namespace peldador.Cydevex.GamingSocialNetwork {

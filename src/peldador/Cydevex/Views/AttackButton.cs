@@ -3,7 +3,6 @@
  */
 using peldador.Utils;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 namespace peldador.Cydevex.Views
 {
