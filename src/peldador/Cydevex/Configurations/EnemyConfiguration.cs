@@ -1,0 +1,7 @@
+namespace peldador.Cydevex.Configurations {
+	/// <summary>
+	/// Base of the enemies' configurations.
+	/// </summary>
+	public class EnemyConfiguration : CharacterConfiguration {
+	}
+}

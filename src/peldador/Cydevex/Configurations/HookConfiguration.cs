@@ -1,0 +1,7 @@
+namespace peldador.Cydevex.Configurations {
+	/// <summary>
+	/// Settings of the main character's hook.
+	/// </summary>
+	public class HookConfiguration {
+	}
+}

@@ -1,0 +1,6 @@
+namespace peldador.Cydevex.Configurations {
+	public enum ShamanBossAttackType {
+		Ranged,
+		AreaRanged
+	}
+}

@@ -1,0 +1,51 @@
+// Stand-in for the Unity engine: Animator and ParticleSystem keep the state the game sets (the state
+// last played, speed, pending triggers; playing or not). Nothing is animated or emitted.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		private readonly HashSet<string> mTriggers = new HashSet<string>();
+
+		public float speed { get; set; } = 1f;
+
+		// Host API: the state last started with Play ("" before any).
+		public string CurrentState { get; private set; } = "";
+
+		public void Play(string stateName)
+		{
+			CurrentState = stateName;
+		}
+
+		public void Play(string stateName, int layer, float normalizedTime)
+		{
+			CurrentState = stateName;
+		}
+
+		public void SetTrigger(string name)
+		{
+			mTriggers.Add(name);
+		}
+
+		public void ResetTrigger(string name)
+		{
+			mTriggers.Remove(name);
+		}
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+
+		public void Play()
+		{
+			isPlaying = true;
+		}
+
+		public void Stop()
+		{
+			isPlaying = false;
+		}
+	}
+}
