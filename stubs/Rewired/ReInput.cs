@@ -180,19 +180,18 @@ namespace Rewired
 		public bool GetButtonUp(int actionId)
 		{
 			Sample();
-			return Value(mValues, actionId) == 0f && Value(mPreviousValues, actionId) != 0f;
+			return IsUp(actionId);
 		}
 
 		public bool GetAnyButtonUp()
 		{
-			foreach (Binding binding in mBindings)
-			{
-				if (GetButtonUp(binding.actionId))
-				{
-					return true;
-				}
-			}
-			return false;
+			Sample();
+			return mBindings.Exists(binding => IsUp(binding.actionId));
+		}
+
+		private bool IsUp(int actionId)
+		{
+			return Value(mValues, actionId) == 0f && Value(mPreviousValues, actionId) != 0f;
 		}
 
 		private static float Value(Dictionary<int, float> values, int actionId)
@@ -201,17 +200,17 @@ namespace Rewired
 			return values.TryGetValue(actionId, out value) ? value : 0f;
 		}
 
-		// Reads the input sources once a frame, on the first question of the frame (or the Input
-		// Manager's Update): custom controllers are fed first, by the input source update event.
+		// Reads the input sources: at the first question of a frame (or the Input Manager's Update) the
+		// values read last become the previous frame's and custom controllers are fed, by the input
+		// source update event; then the actions are read anew at each question.
 		internal void Sample()
 		{
-			if (mSampledFrame == Time.frameCount)
+			if (mSampledFrame != Time.frameCount)
 			{
-				return;
+				mSampledFrame = Time.frameCount;
+				mPreviousValues = mValues;
+				ReInput.RaiseInputSourceUpdate();
 			}
-			mSampledFrame = Time.frameCount;
-			ReInput.RaiseInputSourceUpdate();
-			mPreviousValues = mValues;
 			mValues = new Dictionary<int, float>();
 			foreach (Binding binding in mBindings)
 			{

@@ -276,26 +276,21 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>SendMessage to this object and all its active children.</summary>
 		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		/// <summary>SendMessage to this object and all its active children.</summary>
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if (!Broadcast(methodName, value) && options == SendMessageOptions.RequireReceiver)
+			if (!Broadcast(methodName) && options == SendMessageOptions.RequireReceiver)
 			{
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 			}
 		}
 
-		private bool Broadcast(string methodName, object value)
+		private bool Broadcast(string methodName)
 		{
-			bool lReceived = Deliver(methodName, value);
+			bool lReceived = Deliver(methodName, null);
 			foreach (Transform lChild in m_Transform.m_Children.ToArray())
 			{
-				lReceived |= lChild.gameObject.Broadcast(methodName, value);
+				lReceived |= lChild.gameObject.Broadcast(methodName);
 			}
 			return lReceived;
 		}

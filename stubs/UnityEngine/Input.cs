@@ -8,7 +8,25 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0,
-		Escape = 27
+		Backspace = 8,
+		Return = 13,
+		Escape = 27,
+		Space = 32,
+		A = 97,
+		C = 99,
+		D = 100,
+		E = 101,
+		O = 111,
+		P = 112,
+		Q = 113,
+		S = 115,
+		W = 119,
+		X = 120,
+		UpArrow = 273,
+		DownArrow = 274,
+		RightArrow = 275,
+		LeftArrow = 276,
+		LeftShift = 304
 	}
 
 	public enum TouchPhase

@@ -6,28 +6,28 @@ using UnityEngine;
 
 namespace peldador.Cydevex.Characters.Bosses.AnimationBridges
 {
-	public class BaseBossAnimationBridge : MonoBehaviour
-	{
-		private BaseBoss mBoss;
+    public class BaseBossAnimationBridge : MonoBehaviour
+    {
+        private BaseBoss mBoss;
 
-		protected virtual void Awake()
-		{
-			mBoss = GetComponentInParent<BaseBoss>();
-		}
+        protected virtual void Awake()
+        {
+            mBoss = GetComponentInParent<BaseBoss>();
+        }
 
-		public void OnFinishedFirstPresentation()
-		{
-			mBoss.SendMessage("OnFinishedFirstPresentation", SendMessageOptions.RequireReceiver);
-		}
+        public void OnFinishedFirstPresentation()
+        {
+            mBoss.SendMessage("OnFinishedFirstPresentation", SendMessageOptions.RequireReceiver);
+        }
 
-		public void OnFinishedSecondPresentation()
-		{
-			mBoss.SendMessage("OnFinishedSecondPresentation", SendMessageOptions.RequireReceiver);
-		}
+        public void OnFinishedSecondPresentation()
+        {
+            mBoss.SendMessage("OnFinishedSecondPresentation", SendMessageOptions.RequireReceiver);
+        }
 
-		public void OnEndDying()
-		{
-			mBoss.SendMessage("OnEndDying", SendMessageOptions.RequireReceiver);
-		}
-	}
+        public void OnEndDying()
+        {
+            mBoss.SendMessage("OnEndDying", SendMessageOptions.RequireReceiver);
+        }
+    }
 }

@@ -1,0 +1,52 @@
+/*
+ * The achievements of the game. Each value carries the id under which the social platform knows it
+ * (SocialNetwork.ReportAchievement reports that id).
+ */
+namespace peldador.Cydevex.GamingSocialNetwork
+{
+	public enum Achievements
+	{
+		[AchievementId("achievement_01")]
+		Achievement1,
+		[AchievementId("achievement_02")]
+		Achievement2,
+		[AchievementId("achievement_03")]
+		Achievement3,
+		[AchievementId("achievement_04")]
+		Achievement4,
+		[AchievementId("achievement_05")]
+		Achievement5,
+		[AchievementId("achievement_06")]
+		Achievement6,
+		[AchievementId("achievement_07")]
+		Achievement7,
+		[AchievementId("achievement_08")]
+		Achievement8,
+		[AchievementId("achievement_09")]
+		Achievement9,
+		[AchievementId("achievement_10")]
+		Achievement10,
+		[AchievementId("achievement_11")]
+		Achievement11,
+		[AchievementId("achievement_12")]
+		Achievement12,
+		[AchievementId("achievement_13")]
+		Achievement13,
+		[AchievementId("achievement_14")]
+		Achievement14,
+		[AchievementId("achievement_15")]
+		Achievement15,
+		[AchievementId("achievement_16")]
+		Achievement16,
+		[AchievementId("achievement_17")]
+		Achievement17,
+		[AchievementId("achievement_18")]
+		Achievement18,
+		[AchievementId("achievement_19")]
+		Achievement19,
+		[AchievementId("achievement_20")]
+		Achievement20,
+		[AchievementId("achievement_21")]
+		Achievement21
+	}
+}
