@@ -37,7 +37,6 @@ namespace UnityEngine.SceneManagement
 					Object.Destroy(lGameObject);
 				}
 			}
-			Debug.Log("Scene loaded: " + sceneName);
 		}
 
 		/// <summary>Switches at the start of the next frame; isDone from then on.</summary>

@@ -57,9 +57,9 @@ namespace peldador.Utils {
 
 		internal void GiveBack ( PoolElement element ) {
 			element.gameObject.SetActive( false );
-			Stack<PoolElement> lFree = GetFreeElements( element.PoolType );
-			if ( !lFree.Contains( element ) ) {
-				lFree.Push( element );
+			// An element not made by a pool is only deactivated.
+			if ( element.PoolType != null && !GetFreeElements( element.PoolType ).Contains( element ) ) {
+				GetFreeElements( element.PoolType ).Push( element );
 			}
 		}
 
