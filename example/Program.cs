@@ -33,7 +33,7 @@ public static class Program
 		{
 			EngineLoop.Frame(1f / 60f);
 			var lNow = new HashSet<string>();
-			foreach (GameObject lObject in Object.FindObjectsOfType<GameObject>())
+			foreach (GameObject lObject in UnityEngine.Object.FindObjectsOfType<GameObject>())
 			{
 				if (lObject.transform.parent == null)
 				{

@@ -58,6 +58,12 @@ namespace peldador.Cydevex.Characters
 
 		protected override void InternalOnStateChanged(StateMachineManager stateMachine)
 		{
+			// Only an idle character moves on its own: hurt, stunned or dead, it stops.
+			if (!CharacterStates.IDLE_STATE.Equals(stateMachine.CurrentState))
+			{
+				Stop();
+			}
+
 			if (Animator != null)
 			{
 				Animator.Play((string)stateMachine.CurrentState);
