@@ -2,7 +2,10 @@
 // and touches. The engine is static, so tests run one at a time.
 using System;
 using System.IO;
+using System.Reflection;
+using peldador.Cydevex;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,6 +18,28 @@ namespace Program.Tests
 		{
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
 			EngineLoop.Reset();
+		}
+
+		/// <summary>
+		/// Sets the game up as the start scene does (StartScript, without StartSceneScript's scene load). The
+		/// game's static singletons outlive a test's engine, so those made once per process are made anew.
+		/// </summary>
+		protected static GameObject Boot()
+		{
+			typeof(StartScript).GetField("sIsInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+			Renew(typeof(AdsMediator));
+			Renew(typeof(LastInputOrigin));
+			SceneManager.LoadScene("StartScene");
+			var lStart = new GameObject("StartScene");
+			lStart.AddComponent<StartScript>();
+			EngineLoop.Frame(1f / 60f);
+			return lStart;
+		}
+
+		private static void Renew(Type singleton)
+		{
+			object lInstance = typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(singleton).Invoke(new GameObject(singleton.Name), null);
+			singleton.GetProperty("Instance").SetValue(null, lInstance);
 		}
 
 		/// <summary>Runs frames of 1/60 s until that much game time has passed.</summary>
