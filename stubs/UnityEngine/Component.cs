@@ -125,18 +125,7 @@ namespace UnityEngine
 			}
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine lCoroutine in EngineLoop.sCoroutines)
-			{
-				if (lCoroutine.m_Owner == this && lCoroutine.m_Routine == routine)
-				{
-					lCoroutine.m_Done = true;
-				}
-			}
-		}
-
-		public void StopAllCoroutines()
+		internal void StopAllCoroutines()
 		{
 			foreach (Coroutine lCoroutine in EngineLoop.sCoroutines)
 			{

@@ -169,7 +169,7 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponents<T>()
+		internal T[] GetComponents<T>()
 		{
 			var lFound = new List<T>();
 			CollectComponents(lFound, true, false);
@@ -217,7 +217,7 @@ namespace UnityEngine
 			}
 		}
 
-		public T GetComponentInParent<T>()
+		internal T GetComponentInParent<T>()
 		{
 			for (Transform lTransform = m_Transform; lTransform != null; lTransform = lTransform.parent)
 			{
@@ -231,23 +231,6 @@ namespace UnityEngine
 				}
 			}
 			return default(T);
-		}
-
-		/// <summary>The active object of that name, or at that path ("Root/Child").</summary>
-		public static GameObject Find(string name)
-		{
-			string[] lParts = name.Trim('/').Split(new[] { '/' }, 2);
-			foreach (GameObject lGameObject in EngineLoop.sObjects)
-			{
-				bool lMatches = lParts.Length == 1 ? lGameObject.m_Name == lParts[0]
-					: lGameObject.m_Transform.parent == null && lGameObject.m_Name == lParts[0];
-				GameObject lTarget = !lMatches ? null : lParts.Length == 1 ? lGameObject : lGameObject.m_Transform.Find(lParts[1])?.gameObject;
-				if (lTarget != null && lTarget.activeInHierarchy)
-				{
-					return lTarget;
-				}
-			}
-			return null;
 		}
 
 		#region Messages

@@ -52,19 +52,9 @@ namespace UnityEngine
 			sStore = null;
 		}
 
-		public static int GetInt(string key)
-		{
-			return GetInt(key, 0);
-		}
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			return Data.Ints.TryGetValue(key, out int lValue) ? lValue : defaultValue;
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
 		}
 
 		public static float GetFloat(string key, float defaultValue)
@@ -74,12 +64,7 @@ namespace UnityEngine
 
 		public static string GetString(string key)
 		{
-			return GetString(key, "");
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			return Data.Strings.TryGetValue(key, out string lValue) ? lValue : defaultValue;
+			return Data.Strings.TryGetValue(key, out string lValue) ? lValue : "";
 		}
 
 		public static void SetInt(string key, int value)
@@ -108,17 +93,12 @@ namespace UnityEngine
 			return Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key);
 		}
 
-		public static void DeleteKey(string key)
+		/// <summary>A key holds one type of value: setting it drops a value of another type.</summary>
+		private static void Remove(string key)
 		{
-			if (Remove(key))
-			{
-				Save();
-			}
-		}
-
-		private static bool Remove(string key)
-		{
-			return Data.Ints.Remove(key) | Data.Floats.Remove(key) | Data.Strings.Remove(key);
+			Data.Ints.Remove(key);
+			Data.Floats.Remove(key);
+			Data.Strings.Remove(key);
 		}
 
 		public static void Save()

@@ -10,7 +10,6 @@ namespace UnityEngine
 		private static float sTime;
 		private static float sDeltaTime;
 		private static float sUnscaledTime;
-		private static float sUnscaledDeltaTime;
 		private static float sTimeScale = 1f;
 		private static int sFrameCount;
 		internal static bool sInFixedUpdate;
@@ -29,11 +28,6 @@ namespace UnityEngine
 		public static float unscaledTime
 		{
 			get { return sUnscaledTime; }
-		}
-
-		public static float unscaledDeltaTime
-		{
-			get { return sUnscaledDeltaTime; }
 		}
 
 		public static float timeScale
@@ -61,7 +55,6 @@ namespace UnityEngine
 
 		internal static void Advance(float unscaledDeltaTime)
 		{
-			sUnscaledDeltaTime = unscaledDeltaTime;
 			sDeltaTime = unscaledDeltaTime * sTimeScale;
 			sUnscaledTime += unscaledDeltaTime;
 			sTime += sDeltaTime;
@@ -70,7 +63,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			sTime = sDeltaTime = sUnscaledTime = sUnscaledDeltaTime = 0f;
+			sTime = sDeltaTime = sUnscaledTime = 0f;
 			sTimeScale = 1f;
 			sFrameCount = 0;
 		}

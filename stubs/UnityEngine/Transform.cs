@@ -2,14 +2,13 @@
 // children in order) and RectTransform. World values are computed through the parents, rotations in
 // Unity's Euler order (Z, then X, then Y).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using NQuaternion = System.Numerics.Quaternion;
 using NVector3 = System.Numerics.Vector3;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		private const float DEG2RAD = (float)(Math.PI / 180.0);
 
@@ -44,9 +43,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>The world scale, as the product of the local scales.</summary>
-		public Vector3 lossyScale
+		internal Vector3 LossyScale
 		{
-			get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
+			get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.LossyScale, m_LocalScale); }
 		}
 
 		internal NQuaternion WorldRotation
@@ -58,11 +57,6 @@ namespace UnityEngine
 		{
 			get { return m_Parent; }
 			set { SetParent(value, true); }
-		}
-
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
 		}
 
 		/// <summary>Moves this under the new parent, keeping its world place or its local values.</summary>
@@ -87,14 +81,14 @@ namespace UnityEngine
 			bool lWasActive = gameObject.activeInHierarchy;
 			Vector3 lPosition = position;
 			NQuaternion lRotation = WorldRotation;
-			Vector3 lScale = lossyScale;
+			Vector3 lScale = LossyScale;
 			m_Parent?.m_Children.Remove(this);
 			m_Parent = parent;
 			parent?.m_Children.Add(this);
 			if (worldPositionStays)
 			{
 				m_LocalRotation = parent == null ? lRotation : NQuaternion.Inverse(parent.WorldRotation) * lRotation;
-				m_LocalScale = parent == null ? lScale : Vector3.Scale(lScale, Inverse(parent.lossyScale));
+				m_LocalScale = parent == null ? lScale : Vector3.Scale(lScale, Inverse(parent.LossyScale));
 				position = lPosition;
 			}
 			if (lWasActive != gameObject.activeInHierarchy)
@@ -135,11 +129,6 @@ namespace UnityEngine
 				lCurrent = lNext;
 			}
 			return lCurrent;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return m_Children.ToArray().GetEnumerator();
 		}
 
 		public Vector3 TransformPoint(Vector3 position)

@@ -41,8 +41,11 @@ namespace peldador.Cydevex
 
 		#region Banks
 
+		/// <summary>Starts the sound system with no bank loaded.</summary>
 		public static void Initialize()
 		{
+			sLoadedBanks.Clear();
+			sPendingBanks.Clear();
 			EnsureBankLoader();
 		}
 
