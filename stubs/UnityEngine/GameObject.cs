@@ -19,6 +19,18 @@ namespace UnityEngine
 		{
 		}
 
+		/// <summary>With these components; a RectTransform among them takes the Transform's place.</summary>
+		public GameObject(string name, params Type[] components) : this(name, Array.Find(components, t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform), false)
+		{
+			foreach (Type lType in components)
+			{
+				if (!typeof(Transform).IsAssignableFrom(lType))
+				{
+					AddComponent(lType);
+				}
+			}
+		}
+
 		internal GameObject(string name, Type transformType, bool template)
 		{
 			m_Name = name;

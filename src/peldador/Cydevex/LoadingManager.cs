@@ -24,7 +24,6 @@ namespace peldador.Cydevex
 		private static Func<bool> sCanRelease;
 		private static readonly Dictionary<string, string> sLoadingViewAliases = new Dictionary<string, string>();
 
-		private static string sLastLoadedScene;
 		private static Loader sLoader;
 		private static bool sIsLoading;
 
@@ -33,10 +32,10 @@ namespace peldador.Cydevex
 
 		public static int? Checkpoint { get; set; }
 
-		/// <summary>The scene loaded last (the active scene before any loading).</summary>
+		/// <summary>The scene loaded last: every scene is loaded here, so it is the active one.</summary>
 		public static string LastLoadedScene
 		{
-			get { return sLastLoadedScene ?? SceneManager.GetActiveScene().name; }
+			get { return SceneManager.GetActiveScene().name; }
 		}
 
 		public static void Initialize(Func<ILoadingView> createLoadingView, Func<string, ILoadingView> createLoadingViewByAlias, float forcedLoadingTime)
@@ -106,7 +105,6 @@ namespace peldador.Cydevex
 			{
 				Checkpoint = null;
 			}
-			sLastLoadedScene = sceneName;
 			yield return SceneManager.LoadSceneAsync(sceneName);
 
 			if (loadingView != null)

@@ -1,9 +1,9 @@
 /*
  * Fits texts into the box of a text mesh as it was laid out. GetTemplate reads that box from the
  * mesh's text (longest line in characters by number of lines). FormatTextMeshFollowingTemplate breaks
- * a text into lines at spaces (and at its own line breaks); when it does not fit in the box, the
- * lines are made longer and the mesh smaller, just enough for them to fit. The result is written to
- * the mesh and returned.
+ * a text into lines at spaces (and at its own line breaks); when it does not fit in the box (too many
+ * lines, or a word longer than a line), the lines are made longer and the mesh smaller, just enough
+ * for them to fit. The result is written to the mesh and returned.
  */
 using System.Collections.Generic;
 using peldador.tk2d;
@@ -15,12 +15,7 @@ namespace peldador.Utils.Text
 		public static TextMeshFormatTemplate GetTemplate(Tk2dTextMeshContainer container)
 		{
 			string[] lines = container.Text.Split('\n');
-			int lineLength = 0;
-			foreach (string line in lines)
-			{
-				lineLength = System.Math.Max(lineLength, line.Length);
-			}
-			return new TextMeshFormatTemplate(lineLength, lines.Length, container.Scale);
+			return new TextMeshFormatTemplate(Longest(lines), lines.Length, container.Scale);
 		}
 
 		public static string FormatTextMeshFollowingTemplate(Tk2dTextMeshContainer container, string text, TextMeshFormatTemplate template)
@@ -33,7 +28,7 @@ namespace peldador.Utils.Text
 				// and LineCount * width / LineLength lines.
 				int width = template.LineLength;
 				List<string> lines = Wrap(text, width);
-				while (lines.Count * template.LineLength > template.LineCount * width)
+				while (lines.Count * template.LineLength > template.LineCount * width || Longest(lines) > width)
 				{
 					lines = Wrap(text, ++width);
 				}
@@ -43,6 +38,16 @@ namespace peldador.Utils.Text
 			container.Scale = template.Scale * shrink;
 			container.Text = formatted;
 			return formatted;
+		}
+
+		private static int Longest(IEnumerable<string> lines)
+		{
+			int longest = 0;
+			foreach (string line in lines)
+			{
+				longest = System.Math.Max(longest, line.Length);
+			}
+			return longest;
 		}
 
 		private static List<string> Wrap(string text, int width)

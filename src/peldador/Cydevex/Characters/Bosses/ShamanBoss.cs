@@ -409,6 +409,16 @@ namespace peldador.Cydevex.Characters.Bosses
 			PlaySoundCue("MoveEnd");
 		}
 
+		private void OnIntroBegin() { PlaySoundCue("IntroBegin"); }
+		private void OnConjurationBegin() { PlaySoundCue("ConjurationBegin"); }
+		private void OnIdle() { PlaySoundCue("Idle"); }
+		private void OnRanged1() { PlaySoundCue("Ranged1"); }
+		private void OnRanged2() { PlaySoundCue("Ranged2"); }
+		private void OnRanged3() { PlaySoundCue("Ranged3"); }
+		private void OnMultiply() { PlaySoundCue("Multiply"); }
+		private void OnDisapear() { PlaySoundCue("Disapear"); }
+		private void OnDying() { PlaySoundCue("Dying"); }
+
 		#endregion
 	}
 }

@@ -1,0 +1,247 @@
+// The bosses as their scene holds them: the boss with its colliders and the body holding the Animator and
+// the animation bridge, the Shaman's AI at the arena's centre, the Cydevex parts and the life bar.
+// Animation events are sent as Unity sends them, to the scripts of the Animator's object.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using peldador.Cydevex;
+using peldador.Cydevex.AreaManagement;
+using peldador.Cydevex.Characters;
+using peldador.Cydevex.Characters.Bosses;
+using peldador.Cydevex.Characters.Bosses.AnimationBridges;
+using peldador.Cydevex.Configurations;
+using peldador.Cydevex.GamingSocialNetwork;
+using peldador.Cydevex.Inventory;
+using peldador.Cydevex.Projectiles;
+using peldador.Cydevex.Traps;
+using peldador.Cydevex.Views;
+using peldador.Utils.Pause;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Program.Tests
+{
+	public class BossTests : GameTest
+	{
+		/// <summary>A character as a scene holds it, woken once the whole tree is there.</summary>
+		private static T Make<T>(string name, Vector3 position, Action<GameObject> body = null) where T : Character
+		{
+			var lObject = new GameObject(name);
+			lObject.SetActive(false);
+			foreach (string lName in new[] { "SceneCollider", "CombatCollider" })
+			{
+				GameObject lCollider = Child(lObject, lName);
+				lCollider.AddComponent<BoxCollider>().size = new Vector3(40, 40, 40);
+				lCollider.AddComponent<ColliderContainer>();
+			}
+			GameObject lBody = Child(lObject, "Body");
+			lBody.AddComponent<Animator>();
+			body?.Invoke(lBody);
+			lObject.transform.position = position;
+			T lCharacter = lObject.AddComponent<T>();
+			lObject.SetActive(true);
+			return lCharacter;
+		}
+
+		private static GameObject Child(GameObject parent, string name, params Type[] components)
+		{
+			var lChild = new GameObject(name, components);
+			lChild.transform.parent = parent.transform;
+			return lChild;
+		}
+
+		private static void Set(object target, string field, object value)
+		{
+			FieldInfo lField = null;
+			for (Type lType = target.GetType(); lField == null; lType = lType.BaseType)
+			{
+				lField = lType.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+			}
+			lField.SetValue(target, value);
+		}
+
+		private static Animator Anim(Component component)
+		{
+			return component.GetComponentInChildren<Animator>();
+		}
+
+		/// <summary>Animation events, as the animation playing on that Animator sends them.</summary>
+		private static void Send(Component animated, params string[] events)
+		{
+			foreach (string lEvent in events)
+			{
+				Anim(animated).SendMessage(lEvent);
+			}
+		}
+
+		private static string Log(Action action)
+		{
+			TextWriter lOut = Console.Out;
+			var lLog = new StringWriter();
+			Console.SetOut(lLog);
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Console.SetOut(lOut);
+			}
+			return lLog.ToString();
+		}
+
+		private static bool Near(Vector3 a, Vector3 b)
+		{
+			return (a - b).magnitude < 0.1f;
+		}
+
+		private static MainCharacter Player(Vector3 position)
+		{
+			Boot();
+			new GameObject("AreaManager").AddComponent<AreaManager>().InitializeInCurrentSpawnPoint();
+			return Make<MainCharacter>("MainCharacter", position);
+		}
+
+		private static ShamanBoss Shaman()
+		{
+			var lBoss = Make<ShamanBoss>("ShamanBoss", Vector3.zero, b => b.AddComponent<ShamanBossAnimationBridge>());
+			var lObject = new GameObject("ShamanBossAI");
+			lObject.SetActive(false);
+			var lAI = lObject.AddComponent<ShamanBossAI>();
+			Set(lAI, "_startingQuadrantIndex", 1);
+			Set(lAI, "_shamanBoss", lBoss);
+			foreach (string lField in new[] { "_quadrantTravelCurve", "_multiplicationTravelCurve" })
+			{
+				var lCurve = new CustomCurve();
+				Set(lCurve, "_curve", new AnimationCurve { keys = new[] { new Keyframe { outTangent = 1 }, new Keyframe { time = 1, value = 1, inTangent = 1 } } });
+				Set(lAI, lField, lCurve);
+			}
+			lObject.SetActive(true);
+			return lBoss;
+		}
+
+		/// <summary>The clock places of the Shaman's configuration, around the centre (the AI's position).</summary>
+		private static Vector3 Place(int index)
+		{
+			float lAngle = (0.25f + 0.5f * index) * Mathf.PI;
+			return new Vector3(300 * Mathf.Cos(lAngle), 0, 300 * Mathf.Sin(lAngle));
+		}
+
+		/// <summary>Sends the events of the animation that a shaman's animator plays; gives that animation.</summary>
+		private static string Act(ShamanBoss boss)
+		{
+			string lState = Anim(boss).CurrentState;
+			Send(boss, lState == "RangedAttack" ? new[] { "OnFireProjectile", "OnEndFiringProjectile" }
+				: lState == "Conjuring" ? new[] { "OnStartConjuring", "OnConjurationEffect", "OnEndConjuring" }
+				: lState == "Multiplying" ? new[] { "OnEndMultiplying" } : lState == "Disappearing" ? new[] { "OnEndDisappearing" } : new string[0]);
+			return lState;
+		}
+
+		/// <summary>Runs the fight, playing the bosses' animations, until the active bosses are as asked.</summary>
+		private static ShamanBoss[] FightUntil(Func<ShamanBoss[], bool> condition, List<string> seen = null)
+		{
+			for (int i = 0; i < 400; i++)
+			{
+				Run(0.25f);
+				ShamanBoss[] lBosses = Object.FindObjectsOfType<ShamanBoss>();
+				if (condition(lBosses))
+				{
+					return lBosses;
+				}
+				List<string> lStates = lBosses.Select(Act).ToList();
+				seen?.AddRange(lStates);
+			}
+			throw new Xunit.Sdk.XunitException("the fight never came there");
+		}
+
+		private static bool Acting(ShamanBoss boss)
+		{
+			return new[] { "RangedAttack", "Conjuring" }.Contains(Anim(boss).CurrentState);
+		}
+
+		[Fact]
+		public void BossIsFrozenPresentedFoughtAndReportsItsBeatWhenItDies()
+		{
+			Player(new Vector3(-200, 0, 0));
+			SocialNetwork.Authenticate(null);
+			Social.ReportedProgress.Clear();
+			var lBoss = Make<BlowfishBoss>("BlowfishBoss", Vector3.zero, b => b.AddComponent<BaseBossAnimationBridge>());
+			string lEvents = "";
+			lBoss.FightStarted += b => lEvents += "fight ";
+			lBoss.FinishedFirstPresentation += b => lEvents += "first ";
+			lBoss.FinishedSecondPresentation += b => lEvents += "second ";
+			lBoss.FinishedDyingAnimation += b => lEvents += "dying";
+			Assert.Equal((8, 8), (lBoss.CurrentLife, lBoss.MaxLife));
+
+			lBoss.Freeze();
+			Run(0.1f);
+			Assert.False(lBoss.enabled || lBoss.SceneColliderContainer.Collider.enabled || lBoss.CombatColliderContainer.Collider.enabled);
+			Assert.Equal(("FirstPresentation", 0f), (Anim(lBoss).CurrentState, Anim(lBoss).speed));
+			lBoss.PlayFirstPresentation();
+			Assert.Equal(1f, Anim(lBoss).speed);
+			Send(lBoss, "OnFinishedFirstPresentation");
+			lBoss.PlaySecondPresentation();
+			Assert.Equal("SecondPresentation", Anim(lBoss).CurrentState);
+			Send(lBoss, "OnFinishedSecondPresentation");
+
+			lBoss.StartFight();
+			Run(0.1f);
+			Assert.True(lBoss.IsFightStarted && lBoss.enabled && lBoss.CombatColliderContainer.Collider.enabled);
+			Assert.Equal(("Idle", Direction.West), (Anim(lBoss).CurrentState, lBoss.CurrentLookingDirection));
+
+			lBoss.OnCharacterHit(MainCharacter.Instance.transform, null, 8);
+			Assert.Equal((true, "Dying"), (lBoss.IsDead, Anim(lBoss).CurrentState));
+			Send(lBoss, "OnEndDying");
+			Assert.Equal("first second fight dying", lEvents);
+			Assert.Equal(new[] { "achievement_04", "achievement_07" }, Social.ReportedProgress.Keys.OrderBy(k => k));
+		}
+
+		[Fact]
+		public void ShamanAIMovesTheBossChoosesActionsMultipliesDropsVanishedCopiesAndEndsWithIt()
+		{
+			MainCharacter lPlayer = Player(new Vector3(0, 0, -100));
+			ShamanBoss lBoss = Shaman();
+			Run(0.1f);
+			Assert.True(Near(Place(0), lBoss.Position));
+			lBoss.StartFight();
+			Run(0.75f);
+			Assert.Equal(300f, lBoss.Position.magnitude, 1);
+			Assert.DoesNotContain(Enumerable.Range(0, 4), i => Near(Place(i), lBoss.Position));
+
+			// Alone it attacks, then multiplies; the four take the four places and attack together.
+			var lSeen = new List<string>();
+			ShamanBoss[] lBosses = FightUntil(b => b.Length == 4 && b.All(Acting), lSeen);
+			Assert.Contains("Multiplying", lSeen);
+			Assert.Equal(new[] { "Conjuring", "RangedAttack" }, lBosses.Select(b => Anim(b).CurrentState).Distinct().OrderBy(s => s));
+			Assert.All(Enumerable.Range(0, 4), i => Assert.Contains(lBosses, b => Near(Place(i), b.Position)));
+			Object[] lShots = Object.FindObjectsOfType<BaseProjectile>();
+			int lLife = lPlayer.CurrentLife;
+			lBosses.Select(Act).ToList();
+			Assert.Equal((3, lLife - 1), (Object.FindObjectsOfType<BaseProjectile>().Except(lShots).Count(), lPlayer.CurrentLife));
+
+			// Two copies hit vanish; the two left share the next attacks (two shots for a ranged attack).
+			ShamanBoss[] lCopies = lBosses.Where(b => b.IsCopy).ToArray();
+			lCopies[0].OnCharacterHit(lPlayer.transform, null, 1);
+			lCopies[1].OnCharacterHit(lPlayer.transform, null, 1);
+			Assert.Equal(("Disappearing", 10), (Anim(lCopies[0]).CurrentState, lCopies[0].CurrentLife));
+			lBosses = FightUntil(b => b.Length == 2 && b.All(Acting));
+			ShamanBoss lShooter = lBosses.Single(b => Anim(b).CurrentState == "RangedAttack");
+			lShots = Object.FindObjectsOfType<BaseProjectile>();
+			Enumerable.Range(0, 3).Select(i => Act(lShooter)).ToList();
+			Assert.Equal(2, Object.FindObjectsOfType<BaseProjectile>().Except(lShots).Count());
+
+			// The boss's death ends the fight: the last copy vanishes and nothing moves on.
+			lBosses.Select(Act).ToList();
+			Run(0.5f);
+			lBoss.OnCharacterHit(lPlayer.transform, null, 10);
+			Assert.Equal(("Dying", "Disappearing"), (Anim(lBoss).CurrentState, Anim(lCopies[2]).CurrentState));
+			Vector3 lPosition = lBoss.Position;
+			Act(lCopies[2]);
+			Run(3);
+			Assert.Equal((lPosition, "Dying", false), (lBoss.Position, Anim(lBoss).CurrentState, lCopies[2].gameObject.activeSelf));
+		}
+	}
+}
