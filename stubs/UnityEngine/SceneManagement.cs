@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: scenes. Scenes are not written here, so loading one switches the active
-// scene's name and destroys every object not kept with DontDestroyOnLoad; the new scene starts empty.
+// scene's name, destroys every object not kept with DontDestroyOnLoad and raises sceneLoaded; the new
+// scene starts empty.
 namespace UnityEngine.SceneManagement
 {
 	public struct Scene
@@ -17,9 +18,18 @@ namespace UnityEngine.SceneManagement
 		}
 	}
 
+	public enum LoadSceneMode
+	{
+		Single,
+		Additive
+	}
+
 	public static class SceneManager
 	{
 		internal static string sActiveScene = "";
+
+		/// <summary>Raised once a scene has been loaded (here as soon as it is switched to).</summary>
+		public static event System.Action<Scene, LoadSceneMode> sceneLoaded;
 
 		public static Scene GetActiveScene()
 		{
@@ -37,6 +47,7 @@ namespace UnityEngine.SceneManagement
 					Object.Destroy(lGameObject);
 				}
 			}
+			sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
 		}
 
 		/// <summary>Switches at the start of the next frame; isDone from then on.</summary>

@@ -243,5 +243,103 @@ namespace Program.Tests
 			Run(3);
 			Assert.Equal((lPosition, "Dying", false), (lBoss.Position, Anim(lBoss).CurrentState, lCopies[2].gameObject.activeSelf));
 		}
+
+		[Fact]
+		public void ShamanAreaAttackPursuesTheMainCharacterAndHitsItWhenItExplodes()
+		{
+			MainCharacter lPlayer = Player(new Vector3(0, 0, -100));
+			ShamanBoss lBoss = Shaman();
+			Run(0.1f);
+			lBoss.StartFight();
+			ShamanBoss lConjurer = FightUntil(b => b.Any(s => Anim(s).CurrentState == "Conjuring")).First(s => Anim(s).CurrentState == "Conjuring");
+			Send(lConjurer, "OnStartConjuring");
+			ShamanBossAreaAttack lAttack = Object.FindObjectsOfType<ShamanBossAreaAttack>().Single();
+			Assert.True(Near(new Vector3(0, 2, -100), lAttack.transform.position));
+			lPlayer.Position = new Vector3(300, 0, -100);
+			Run(1);
+			Assert.Equal(150f, lAttack.transform.position.x, 0);
+			Run(2);
+			Assert.InRange(lAttack.transform.position.x, 290f, 295f);
+			Send(lConjurer, "OnConjurationEffect");
+			Assert.Equal((4, false), (lPlayer.CurrentLife, lAttack.gameObject.activeSelf));
+		}
+
+		private static CydevexTrapGroup Traps(string name)
+		{
+			var lGroup = new GameObject(name);
+			lGroup.SetActive(false);
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject lTrap = Child(lGroup, "SpikedTrap", typeof(BoxCollider), typeof(AreaObjectLifetimeController));
+				Child(lTrap, "Spikes", typeof(Animator));
+				lTrap.AddComponent<CydevexSpikedTrap>();
+			}
+			var lTraps = lGroup.AddComponent<CydevexTrapGroup>();
+			lGroup.SetActive(true);
+			return lTraps;
+		}
+
+		private static string Spikes(CydevexTrapGroup group)
+		{
+			return string.Join(",", group.GetComponentsInChildren<Animator>().Select(a => a.CurrentState));
+		}
+
+		private static CydevexBoss Cydevex(out Transform ray)
+		{
+			var lBoss = Make<CydevexBoss>("CydevexBoss", new Vector3(0, 0, 300), b => b.AddComponent<CydevexBossAnimationBridge>());
+			ray = new GameObject("DeathRay").transform;
+			ray.gameObject.SetActive(false);
+			ray.gameObject.AddComponent<ColliderProjector>();
+			Set(lBoss, "_deathRay", ray.gameObject.AddComponent<CydevexDeathRay>());
+			Set(lBoss, "_shadow", new GameObject("Shadow", typeof(Animator), typeof(CydevexShadow)).GetComponent<CydevexShadow>());
+			Set(lBoss, "_centralTrapGroup", Traps("CentralTraps"));
+			Set(lBoss, "_trapGroups", new[] { Traps("Traps0"), Traps("Traps1") });
+			return lBoss;
+		}
+
+		[Fact]
+		public void CydevexBossDrivesItsDeathRayTrapGroupsAndShadowThroughItsAnimationEvents()
+		{
+			MainCharacter lPlayer = Player(new Vector3(0, 0, -300));
+			CydevexBoss lBoss = Cydevex(out Transform lRay);
+			var lGroups = Object.FindObjectsOfType<CydevexTrapGroup>();
+			Animator lShadow = Object.FindObjectsOfType<CydevexShadow>().Single().GetComponent<Animator>();
+			Run(0.1f);
+			lBoss.StartFight();
+			Assert.Contains(Anim(lBoss).CurrentState, Enum.GetNames(typeof(CydevexBossAttackType)));
+
+			Send(lBoss, "OnIntroActivateCentralTrapGroup", "OnActivateTrapGroup");
+			Assert.Equal(new[] { ",", "Pop,Pop", "Pop,Pop" }, lGroups.Select(Spikes).OrderBy(s => s));
+			Send(lBoss, "OnDeactivateTrapGroup");
+			Assert.Equal(new[] { ",", "Pop,Pop", "Push,Push" }, lGroups.Select(Spikes).OrderBy(s => s));
+
+			Send(lBoss, "OnSuperRayStartupEnd");
+			Run(0.5f);
+			Assert.Equal((true, 1f), (lRay.gameObject.activeSelf, lRay.localScale.y));
+			lRay.GetComponent<ColliderProjector>().CreatedCollider.SendMessage("OnTriggerEnter", lPlayer.CombatColliderContainer.Collider);
+			Assert.Equal(3, lPlayer.CurrentLife);
+			PhysicsPauseManager.Instance.Pause();
+			Run(0.5f);
+			PhysicsPauseManager.Instance.Resume();
+			Assert.Equal(1f, lRay.localScale.y, 3);
+			Run(1.6f);
+			Assert.Equal("DeathRayRecovery", Anim(lBoss).CurrentState);
+			Vector3 lShrinking = lRay.localScale;
+			Assert.InRange(lShrinking.x, 0.1f, 0.9f);
+			PhysicsPauseManager.Instance.Pause();
+			Run(0.5f);
+			PhysicsPauseManager.Instance.Resume();
+			Assert.Equal((lShrinking, true), (lRay.localScale, lRay.gameObject.activeSelf));
+			Run(0.3f);
+			Assert.False(lRay.gameObject.activeSelf);
+
+			string lStates = "";
+			foreach (string lEvent in new[] { "OnPingPongFallStart", "OnPingPongRiseStart", "OnPingPongRiseEnd" })
+			{
+				Send(lBoss, lEvent);
+				lStates += lShadow.CurrentState + " ";
+			}
+			Assert.Equal("Fall Rising Idle ", lStates);
+		}
 	}
 }

@@ -26,7 +26,7 @@ namespace Program.Tests
 		/// test's videos in its preferences too), their controllers stay in ControllerManager (the first answers
 		/// GetController), and the purchase manager keeps its store and the handlers of earlier views.
 		/// </summary>
-		protected static GameObject Start()
+		protected static void Start()
 		{
 			foreach (Type lSdk in new[] { typeof(Chartboost), typeof(Vungle) })
 			{
@@ -35,9 +35,14 @@ namespace Program.Tests
 					lSdk.GetField(lEvent.Name, STATIC).SetValue(null, null);
 				}
 			}
-			((IList)typeof(ControllerManager).GetField("sControllers", STATIC).GetValue(null)).Clear();
+			DropControllers();
 			typeof(PurchaseManager).GetProperty("Instance").SetValue(null, new PurchaseManager());
-			return Boot();
+			Boot();
+		}
+
+		private static void DropControllers()
+		{
+			((IList)typeof(ControllerManager).GetField("sControllers", STATIC).GetValue(null)).Clear();
 		}
 
 		/// <summary>A later start of the game in the same preferences folder.</summary>
@@ -49,6 +54,7 @@ namespace Program.Tests
 
 		public void Dispose()
 		{
+			DropControllers();
 			Application.platform = RuntimePlatform.LinuxPlayer;
 			UnityPurchasing.paidForTests = false;
 			Time.fixedDeltaTime = 0.02f;
@@ -305,6 +311,7 @@ namespace Program.Tests
 			{
 				CnInputManager.UnregisterVirtualAxis(lAxis);
 				CnInputManager.UnregisterVirtualButton(lAttack);
+				Frame();
 			}
 		}
 

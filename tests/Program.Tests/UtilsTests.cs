@@ -201,21 +201,25 @@ namespace Program.Tests
 			lBody.velocity = new Vector3(1f, 2f, 0f);
 			int lChanges = 0;
 			lPausable.PauseStateChanged += pausable => lChanges++;
-			try
-			{
-				PhysicsPauseManager.Instance.Pause();
-				PhysicsPauseManager.Instance.Pause();
-				Assert.True(lPausable.IsPaused);
-				Assert.Equal(Vector3.zero, lBody.velocity);
-				Assert.True(new GameObject("Late").AddComponent<PausableBehaviour>().IsPaused);
-			}
-			finally
-			{
-				PhysicsPauseManager.Instance.Resume();
-			}
+			PhysicsPauseManager.Instance.Pause();
+			PhysicsPauseManager.Instance.Pause();
+			Assert.True(lPausable.IsPaused);
+			Assert.Equal(Vector3.zero, lBody.velocity);
+			Assert.True(new GameObject("Late").AddComponent<PausableBehaviour>().IsPaused);
+			PhysicsPauseManager.Instance.Resume();
 			Assert.False(lPausable.IsPaused);
 			Assert.Equal(new Vector3(1f, 2f, 0f), lBody.velocity);
 			Assert.Equal(2, lChanges);
+
+			// A level left while paused (restarted from the pause view) leaves no pause behind.
+			PhysicsPauseManager.Instance.Pause();
+			SceneManager.LoadScene("Level_1_1");
+			Run(0.1f);
+			var lNext = new GameObject("Enemy").AddComponent<PausableBehaviour>();
+			Assert.False(lNext.IsPaused);
+			PhysicsPauseManager.Instance.Pause();
+			Assert.True(lNext.IsPaused);
+			PhysicsPauseManager.Instance.Resume();
 		}
 
 		[Fact]

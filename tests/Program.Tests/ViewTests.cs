@@ -121,15 +121,20 @@ namespace Program.Tests
 			LoadingManager.Checkpoint = 2;
 			var lMarker = new GameObject("Marker");
 
-			TapOn(Open(ViewsNames.PauseView), "Restart");
-			Run(2.5f);
+			GameObject lPv = Open(ViewsNames.PauseView);
+			Console.WriteLine("DBG after open: " + new GameObject("E0").AddComponent<PausableBehaviour>().IsPaused);
+			TapOn(lPv, "Restart");
+			Console.WriteLine("DBG after tap: " + new GameObject("E1").AddComponent<PausableBehaviour>().IsPaused);
+			for (int i = 0; i < 150; i++) { EngineLoop.Frame(1f/60f); if (i % 10 == 0) Console.WriteLine("DBG " + i + " " + SceneManager.GetActiveScene().name + " " + new GameObject("E").AddComponent<PausableBehaviour>().IsPaused); }
 			Assert.Equal("Level_2_3", SceneManager.GetActiveScene().name);
 			Assert.True(lMarker == null);
 			Assert.Null(LoadingManager.Checkpoint);
+			Assert.False(new GameObject("Enemy").AddComponent<PausableBehaviour>().IsPaused);
 
 			TapOn(Open(ViewsNames.PauseView), "QuitLevel");
 			Run(2.5f);
 			Assert.Equal("LevelSelect_2", SceneManager.GetActiveScene().name);
+			Assert.False(new GameObject("Whale").AddComponent<PausableBehaviour>().IsPaused);
 		}
 
 		[Fact]

@@ -1,10 +1,11 @@
 /*
  * Pauses the game world under a pause view: the OverallPausableBehaviourGroup is paused and every
  * moving Rigidbody is stopped, its velocity kept; Resume gives the velocities back and resumes the
- * group. Pausing again while paused does nothing.
+ * group. Pausing again while paused does nothing; loading a scene ends the pause.
  */
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace peldador.Utils.Pause {
 	public class PhysicsPauseManager {
@@ -16,6 +17,8 @@ namespace peldador.Utils.Pause {
 			get {
 				if ( sInstance == null ) {
 					sInstance = new PhysicsPauseManager();
+					// A level left while paused (restarted or quit from the pause view) takes its pause with it.
+					SceneManager.sceneLoaded += ( scene, mode ) => sInstance.Resume();
 				}
 				return sInstance;
 			}
