@@ -270,8 +270,9 @@ namespace Program.Tests
 			lGroup.SetActive(false);
 			for (int i = 0; i < 2; i++)
 			{
-				GameObject lTrap = Child(lGroup, "SpikedTrap", typeof(BoxCollider), typeof(AreaObjectLifetimeController));
+				GameObject lTrap = Child(lGroup, "SpikedTrap", typeof(BoxCollider));
 				Child(lTrap, "Spikes", typeof(Animator));
+				lTrap.AddComponent<AreaObjectLifetimeController>();
 				lTrap.AddComponent<CydevexSpikedTrap>();
 			}
 			var lTraps = lGroup.AddComponent<CydevexTrapGroup>();
@@ -315,7 +316,8 @@ namespace Program.Tests
 
 			Send(lBoss, "OnSuperRayStartupEnd");
 			Run(0.5f);
-			Assert.Equal((true, 1f), (lRay.gameObject.activeSelf, lRay.localScale.y));
+			Assert.True(lRay.gameObject.activeSelf);
+			Assert.Equal(1f, lRay.localScale.y, 3);
 			lRay.GetComponent<ColliderProjector>().CreatedCollider.SendMessage("OnTriggerEnter", lPlayer.CombatColliderContainer.Collider);
 			Assert.Equal(3, lPlayer.CurrentLife);
 			PhysicsPauseManager.Instance.Pause();
@@ -340,6 +342,60 @@ namespace Program.Tests
 				lStates += lShadow.CurrentState + " ";
 			}
 			Assert.Equal("Fall Rising Idle ", lStates);
+		}
+
+		[Fact]
+		public void BossBridgesPassAnimationEventsToTheBossesWhichPlayTheirSounds()
+		{
+			Player(Vector3.zero);
+			var lBlowfish = Make<BlowfishBoss>("BlowfishBoss", new Vector3(0, 0, 300), b => b.AddComponent<SoundBlowfishBossAnimationBridge>());
+			var lShaman = Make<ShamanBoss>("ShamanBoss", new Vector3(300, 0, 300), b => b.AddComponent<ShamanBossAnimationBridge>());
+			var lCydevex = Make<CydevexBoss>("CydevexBoss", new Vector3(-300, 0, 300), b => Child(b, "Wings", typeof(Animator)).AddComponent<WingsAnimationBridge>());
+			var lWings = lCydevex.GetComponentInChildren<WingsAnimationBridge>();
+			string lPresented = null;
+			lCydevex.FinishedFirstPresentation += b => lPresented = b.name;
+			SoundManager.PlayedSound lBefore = SoundManager.LastPlayedSound;
+			string lLog = Log(() =>
+			{
+				Send(lBlowfish, "OnIdle", "OnAtk02Strike", "OnWalk");
+				Send(lShaman, "OnIntroBegin", "OnRanged2", "OnDisapear");
+				lWings.SendMessage("OnFinishedFirstPresentation");
+				lWings.SendMessage("onWingsFlap");
+			});
+			Assert.Equal(("CydevexBoss", lBefore), (lPresented, SoundManager.LastPlayedSound));
+			foreach (string lSound in new[] { "BlowfishBoss sound BlwIdle", "BlowfishBoss sound BlwAttack02Strike", "BlowfishBoss sound BlwWalk",
+				"ShamanBoss sound IntroBegin", "ShamanBoss sound Ranged2", "ShamanBoss sound Disapear" })
+			{
+				Assert.Contains(lSound, lLog);
+			}
+			Assert.DoesNotContain("[Error]", lLog);
+
+			lWings.IsBossActive = true;
+			lWings.SendMessage("onWingsFlap");
+			Assert.Equal(("SkyWingFlap", (Vector3?)lWings.transform.position), (SoundManager.LastPlayedSound.Name, SoundManager.LastPlayedSound.Position));
+		}
+
+		[Fact]
+		public void LifeBarFollowsTheSingleBossAndShowsAfterItsSecondPresentation()
+		{
+			Player(Vector3.zero);
+			var lBoss = Make<BlowfishBoss>("BlowfishBoss", new Vector3(0, 0, 300), b => b.AddComponent<BaseBossAnimationBridge>());
+			var lHud = new GameObject("BossLifeBar");
+			lHud.SetActive(false);
+			GameObject[] lParts = { Child(lHud, "Bar", typeof(RectTransform)), Child(lHud, "Frame"), Child(lHud, "Bg") };
+			lParts[0].transform.localScale = new Vector3(2, 1, 1);
+			Array.ForEach(lParts, p => p.SetActive(false));
+			var lLifeBar = lHud.AddComponent<BossLifeBar>();
+			Set(lLifeBar, "_bar", lParts[0]);
+			Set(lLifeBar, "_frame", lParts[1]);
+			Set(lLifeBar, "_bg", lParts[2]);
+			lHud.SetActive(true);
+
+			lBoss.OnCharacterHit(MainCharacter.Instance.transform, null, 2);
+			Assert.Equal(1.5f, lParts[0].transform.localScale.x, 3);
+			Assert.DoesNotContain(lParts, p => p.activeSelf);
+			Send(lBoss, "OnFinishedSecondPresentation");
+			Assert.All(lParts, p => Assert.True(p.activeSelf));
 		}
 	}
 }

@@ -144,6 +144,10 @@ namespace Program.Tests
 			EngineLoop.Frame(1f / 60f);
 			Assert.Equal(1, Ads.BufferedNumberOfAvailableVideos);
 			Assert.True(Ads.IsVideoAvailable());
+
+			// the next recharge period starts at that recharge: a new start brings no video before it ends
+			Restart();
+			Assert.Equal(1, Ads.BufferedNumberOfAvailableVideos);
 		}
 
 		[Fact]

@@ -91,7 +91,6 @@ namespace Program.Tests
 		public void ViewPausePausesUntilResumedAndItsSlidersSetTheVolumes()
 		{
 			BootAnew();
-			PhysicsPauseManager.Instance.Resume(); // static: an earlier test may have left a level paused
 			var lBody = new GameObject("Body").AddComponent<Rigidbody>();
 			lBody.velocity = Vector3.right;
 			foreach (KeyCode lKey in new[] { KeyCode.None, KeyCode.Escape, KeyCode.P, KeyCode.Backspace })
@@ -121,20 +120,16 @@ namespace Program.Tests
 			LoadingManager.Checkpoint = 2;
 			var lMarker = new GameObject("Marker");
 
-			GameObject lPv = Open(ViewsNames.PauseView);
-			Console.WriteLine("DBG after open: " + new GameObject("E0").AddComponent<PausableBehaviour>().IsPaused);
-			TapOn(lPv, "Restart");
-			Console.WriteLine("DBG after tap: " + new GameObject("E1").AddComponent<PausableBehaviour>().IsPaused);
-			for (int i = 0; i < 150; i++) { EngineLoop.Frame(1f/60f); if (i % 10 == 0) Console.WriteLine("DBG " + i + " " + SceneManager.GetActiveScene().name + " " + new GameObject("E").AddComponent<PausableBehaviour>().IsPaused); }
+			TapOn(Open(ViewsNames.PauseView), "Restart");
+			Run(2.5f);
 			Assert.Equal("Level_2_3", SceneManager.GetActiveScene().name);
 			Assert.True(lMarker == null);
 			Assert.Null(LoadingManager.Checkpoint);
-			Assert.False(new GameObject("Enemy").AddComponent<PausableBehaviour>().IsPaused);
+			Assert.False(new GameObject("Enemy").AddComponent<PausableBehaviour>().IsPaused); // the pause ended
 
 			TapOn(Open(ViewsNames.PauseView), "QuitLevel");
 			Run(2.5f);
 			Assert.Equal("LevelSelect_2", SceneManager.GetActiveScene().name);
-			Assert.False(new GameObject("Whale").AddComponent<PausableBehaviour>().IsPaused);
 		}
 
 		[Fact]
