@@ -397,5 +397,89 @@ namespace Program.Tests
 			Send(lBoss, "OnFinishedSecondPresentation");
 			Assert.All(lParts, p => Assert.True(p.activeSelf));
 		}
+
+		// Rules the jobs rest on.
+
+		[Fact]
+		public void BossBeatenWithOtherEquipmentReportsOnlyItsBeat()
+		{
+			Player(Vector3.zero);
+			SocialNetwork.Authenticate(null);
+			Social.ReportedProgress.Clear();
+			InventoryManager.Datasource.SelectedHookSkin = HookSkins.Range;
+			var lBoss = Make<ShamanBoss>("ShamanBoss", new Vector3(0, 0, 300));
+			lBoss.OnCharacterHit(MainCharacter.Instance.transform, null, 10);
+			Assert.Equal(new[] { "achievement_05" }, Social.ReportedProgress.Keys);
+		}
+
+		[Fact]
+		public void BossShotsHitOnlyTheMainCharacterUntilSlashedBackAndGoWhenTheyLeaveTheArea()
+		{
+			MainCharacter lPlayer = Player(new Vector3(0, 0, -300));
+			Set(AreaManager.Instance, "mCurrentArea", new Area(new AreaIdentification(1, 2, 1, 2), new Bounds(Vector3.zero, new Vector3(1000, 0, 1000)), new SpawnPoint[0], new AreaObjectLifetimeController[0]));
+			CydevexBoss lBoss = Cydevex(out _);
+			var lSlash = new GameObject("Slash") { layer = Constants.LayerNumbers.ALLIED_WEAPON }.AddComponent<BoxCollider>();
+			Collider lBossCollider = lBoss.CombatColliderContainer.Collider, lPlayerCollider = lPlayer.CombatColliderContainer.Collider;
+			Func<CydevexBossPingPongProjectile> lCast = () =>
+			{
+				Send(lBoss, "OnPingPongProjectileCast");
+				return Object.FindObjectsOfType<CydevexBossPingPongProjectile>().Single();
+			};
+
+			CydevexBossPingPongProjectile lOrb = lCast();
+			Assert.Equal(new Vector3(0, 0, -350), lOrb.Velocity);
+			lOrb.SendMessage("OnTriggerEnter", lBossCollider);
+			lOrb.SendMessage("OnTriggerEnter", lPlayerCollider);
+			lOrb.SendMessage("OnTriggerEnter", lPlayerCollider);
+			Run(0.1f);
+			Assert.Equal((4, 15, "PingPongSuccess", false), (lPlayer.CurrentLife, lBoss.CurrentLife, Anim(lBoss).CurrentState, lOrb != null));
+
+			lOrb = lCast();
+			lOrb.SendMessage("OnTriggerEnter", lSlash);
+			lOrb.SendMessage("OnTriggerEnter", lPlayerCollider);
+			Assert.Equal(new Vector3(0, 0, 350), lOrb.Velocity);
+			lOrb.SendMessage("OnTriggerEnter", lBossCollider);
+			Run(0.1f);
+			Assert.Equal((4, 14, "PingPongFail", false), (lPlayer.CurrentLife, lBoss.CurrentLife, Anim(lBoss).CurrentState, lOrb != null));
+
+			lOrb = lCast();
+			Run(2);
+			Assert.True(lOrb != null && lOrb.transform.position.z < -350);
+			Run(0.5f);
+			Assert.True(lOrb == null);
+		}
+
+		[Fact]
+		public void CydevexBossEndsOnlyItsCurrentAttackAlternatesTrapGroupsAndStopsItsRayWhenItDies()
+		{
+			MainCharacter lPlayer = Player(new Vector3(0, 0, -300));
+			CydevexBoss lBoss = Cydevex(out Transform lRay);
+			CydevexTrapGroup[] lGroups = Object.FindObjectsOfType<CydevexTrapGroup>().Where(g => g.name != "CentralTraps").ToArray();
+			Run(0.1f);
+			lBoss.StartFight();
+			var lEnds = new[] { ("TrapManagement", "OnTrapManagementEnd"), ("ExplosiveOrb", "OnExplosiveOrbsAttackEnd"), ("DeathRay", "OnSuperRayRecoveryEnd"), ("PingPong", "OnPingPongRiseEnd") };
+			string lAttack = Anim(lBoss).CurrentState;
+			Anim(lBoss).Play("Attacking");
+			Send(lBoss, lEnds.Where(e => e.Item1 != lAttack).Select(e => e.Item2).ToArray());
+			Assert.Equal("Attacking", Anim(lBoss).CurrentState);
+			Send(lBoss, lEnds.Single(e => e.Item1 == lAttack).Item2);
+			Assert.Contains(Anim(lBoss).CurrentState, lEnds.Select(e => e.Item1));
+
+			string lRaised = "";
+			for (int i = 0; i < 3; i++)
+			{
+				Send(lBoss, "OnDeactivateTrapGroup", "OnActivateTrapGroup");
+				lRaised += Array.FindIndex(lGroups, g => Spikes(g) == "Pop,Pop");
+			}
+			Assert.Contains(lRaised, new[] { "010", "101" });
+
+			Send(lBoss, "OnSuperRayStartupEnd");
+			Run(0.2f);
+			lRay.GetComponent<ColliderProjector>().CreatedCollider.SendMessage("OnTriggerEnter", lBoss.CombatColliderContainer.Collider);
+			Assert.Equal(15, lBoss.CurrentLife);
+			lBoss.OnCharacterHit(lPlayer.transform, null, 15);
+			Run(0.4f);
+			Assert.Equal((false, "Dying"), (lRay.gameObject.activeSelf, Anim(lBoss).CurrentState));
+		}
 	}
 }

@@ -14,6 +14,13 @@ namespace Program.Tests
 {
 	public abstract class GameTest
 	{
+		static GameTest()
+		{
+			// the mediator and input origin that their static constructors make go with the first reset
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(AdsMediator).TypeHandle);
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(LastInputOrigin).TypeHandle);
+		}
+
 		protected GameTest()
 		{
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
@@ -22,10 +29,12 @@ namespace Program.Tests
 
 		/// <summary>
 		/// Sets the game up as the start scene does (StartScript, without StartSceneScript's scene load). The
-		/// game's static singletons outlive a test's engine, so those made once per process are made anew.
+		/// game's static singletons outlive a test's engine, so those made once per process are made anew,
+		/// and the controllers of an earlier start (bound to a Rewired since shut down) are dropped.
 		/// </summary>
 		protected static GameObject Boot()
 		{
+			((System.Collections.IList)typeof(peldador.Cydevex.Controllers.ControllerManager).GetField("sControllers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 			typeof(StartScript).GetField("sIsInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 			Renew(typeof(AdsMediator));
 			Renew(typeof(LastInputOrigin));

@@ -22,21 +22,6 @@ namespace Program.Tests
 	{
 		// AdsMediator's static constructor makes a mediator of its own, never initialized, whose Update
 		// rewrites the saved video count; made here, before the first test's engine reset, it is gone.
-		static ViewTests()
-		{
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(AdsMediator).TypeHandle);
-		}
-
-		/// <summary>
-		/// Boot() with ControllerManager's static list emptied first: the RewiredController of an earlier
-		/// test, bound to a Rewired that was shut down, would otherwise answer for the joystick.
-		/// </summary>
-		private static void BootAnew()
-		{
-			((List<BaseController>)typeof(ControllerManager).GetField("sControllers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-			Boot();
-		}
-
 		private static GameObject Open(ViewsNames name, object dataPack = null)
 		{
 			GameObject lView = ViewLoader.Instance.LoadView(name);
@@ -90,7 +75,7 @@ namespace Program.Tests
 		[Fact]
 		public void ViewPausePausesUntilResumedAndItsSlidersSetTheVolumes()
 		{
-			BootAnew();
+			Boot();
 			var lBody = new GameObject("Body").AddComponent<Rigidbody>();
 			lBody.velocity = Vector3.right;
 			foreach (KeyCode lKey in new[] { KeyCode.None, KeyCode.Escape, KeyCode.P, KeyCode.Backspace })
@@ -114,7 +99,7 @@ namespace Program.Tests
 		[Fact]
 		public void ViewPauseRestartsTheLevelFromItsStartOrQuitsToItsLevelSelect()
 		{
-			BootAnew();
+			Boot();
 			LoadingManager.LoadAnotherScene("Level_2_3");
 			Run(2.5f);
 			LoadingManager.Checkpoint = 2;
@@ -135,7 +120,7 @@ namespace Program.Tests
 		[Fact]
 		public void ViewSettingsSetsTheControlTypeAndVolumeLoadsItsScenesAndCloses()
 		{
-			BootAnew();
+			Boot();
 			GameObject lView = Open(ViewsNames.SettingsView);
 			var lSprite = Child(lView, "ControlSprite").GetComponent<tk2dBaseSprite>();
 			Assert.Equal(0, lSprite.spriteId);
@@ -173,7 +158,7 @@ namespace Program.Tests
 		[Fact]
 		public void ViewSettingsLayoutFollowsWhetherAJoystickIsAssigned()
 		{
-			BootAnew();
+			Boot();
 			GameObject lTouch = Open(ViewsNames.SettingsView);
 			Assert.Equal(-300f, Child(lTouch, "VolumeControls").transform.localPosition.x);
 			Assert.True(Child(lTouch, "Right").activeSelf && Child(lTouch, "CloseButton").activeSelf);
@@ -194,7 +179,7 @@ namespace Program.Tests
 		[Fact]
 		public void ViewQuitQuitsOnYesAndClosesOnNoBackOrEscape()
 		{
-			BootAnew();
+			Boot();
 			foreach (KeyCode lKey in new[] { KeyCode.None, KeyCode.Escape, KeyCode.Backspace })
 			{
 				GameObject lView = Open(ViewsNames.QuitView);
@@ -209,7 +194,7 @@ namespace Program.Tests
 		[Fact]
 		public void ViewPleaseWaitOffersCancelAfterTenSecondsAndTellsTheOpener()
 		{
-			BootAnew();
+			Boot();
 			int lTold = 0;
 			foreach (KeyCode lKey in new[] { KeyCode.None, KeyCode.Backspace, KeyCode.P, KeyCode.Return })
 			{
@@ -238,7 +223,7 @@ namespace Program.Tests
 		{
 			PlayerPrefs.SetInt("NumberOfAvailableVideos", 3);
 			PlayerPrefs.SetString("MinuteStampVideoWatched", (AdsMediator.TicksToMinutes(DateTime.Now.Ticks) - 90).ToString());
-			BootAnew();
+			Boot();
 			GameObject lView = Open(ViewsNames.WatchVideoView, new WatchVideoViewDatapack(1, 2));
 			float[] lWidths = lView.GetComponentsInChildren<tk2dSlicedSprite>().Select(bar => (float)Math.Round(bar.dimensions.x)).ToArray();
 			Assert.Equal(new[] { 100f, 100f, 100f, 30f, 0f }, lWidths);
@@ -259,7 +244,7 @@ namespace Program.Tests
 		[Fact]
 		public void ViewWatchVideoStaysWhenTheStoreAnswersUnpaidAndThePaywallOffersOnlyBuy()
 		{
-			BootAnew();
+			Boot();
 			GameObject lView = Open(ViewsNames.WatchVideoView, new WatchVideoViewDatapack(1, 2));
 			List<string> lAdded = WatchLayers();
 			TapOn(lView, "BtnBuy1");
@@ -302,7 +287,7 @@ namespace Program.Tests
 		[Fact]
 		public void ViewLevelSelectHUDNamesTheLevelAndLeadsToLevelsCampaignsAndViews()
 		{
-			BootAnew();
+			Boot();
 			SaveManager.SetLevelBeaten(new LevelIdentification(2, 3));
 			var lScreen = new LevelSelectScreen();
 			GameObject lHud = Open(ViewsNames.LevelSelectHUDView, new LevelSelectHUDViewDatapack(2, lScreen));
@@ -326,7 +311,7 @@ namespace Program.Tests
 		[Fact]
 		public void ViewLevelSelectHUDShowsTheArrowsByCampaignAndTheHintsWithAGamepad()
 		{
-			BootAnew();
+			Boot();
 			ReInput.ConnectController(new Joystick("Pad"));
 			SaveManager.SetLevelBeaten(new LevelIdentification(3, 3));
 			GameObject lFirst = Open(ViewsNames.LevelSelectHUDView, new LevelSelectHUDViewDatapack(1, new LevelSelectScreen()));
@@ -342,7 +327,7 @@ namespace Program.Tests
 		[Fact]
 		public void ViewSelectionShowsOnTheFirstKeyMovesOverUsableItemsAndCommitPresses()
 		{
-			BootAnew();
+			Boot();
 			GameObject lView = Open(ViewsNames.SettingsView);
 			var lSettings = lView.GetComponent<SettingsView>();
 			Assert.False(lSettings.IsShowingSelector || Child(lView, "Selector").activeSelf);
@@ -373,7 +358,7 @@ namespace Program.Tests
 		[Fact]
 		public void ViewSelectionWithAJoystickShowsFromTheStartOnTheFirstUsableItem()
 		{
-			BootAnew();
+			Boot();
 			ReInput.ConnectController(new Joystick("Pad"));
 			GameObject lPause = Open(ViewsNames.PauseView);
 			Assert.True(lPause.GetComponent<PauseView>().IsShowingSelector);

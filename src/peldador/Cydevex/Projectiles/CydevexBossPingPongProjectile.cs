@@ -1,6 +1,7 @@
 /*
  * The orb of the Cydevex boss's ping-pong attack: it flies at the main character like any boss
- * projectile, and a slash sends it straight back, now hurting the others (the boss) instead.
+ * projectile, and a slash (a collider of the main character's weapon entering it) sends it straight
+ * back, now hurting the others (the boss) instead.
  */
 using System;
 using UnityEngine;
@@ -11,19 +12,20 @@ namespace peldador.Cydevex.Projectiles
 	{
 		public event Action<CydevexBossPingPongProjectile, Collider> SlashReceived;
 
-		/// <summary>
-		/// Called by the attack that slashes the orb, with the collider of that slash.
-		/// </summary>
-		public void ReceiveSlash(Collider slashCollider)
+		protected override void OnTriggerEnter(Collider other)
 		{
-			if (!IsReflected)
+			if (other.gameObject.layer != Constants.LayerNumbers.ALLIED_WEAPON)
+			{
+				base.OnTriggerEnter(other);
+			}
+			else if (!IsReflected)
 			{
 				IsReflected = true;
 				Velocity = Velocity * -1;
 
 				if (SlashReceived != null)
 				{
-					SlashReceived(this, slashCollider);
+					SlashReceived(this, other);
 				}
 			}
 		}
