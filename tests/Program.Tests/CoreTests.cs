@@ -37,7 +37,7 @@ namespace Program.Tests
 			Assert.Equal(TouchMovementControllerTypes.Dynamic, SaveManager.GetCurrentTouchMovementControllerType());
 
 			SaveManager.SetLastVersionPlayed("1.0.4");
-			SaveManager.SetLevelBeaten(new LevelIdentification(1, 3));
+			PlayerPrefs.SetInt("IsLevel_1_3_Beaten", 1);
 			Restart();
 			Assert.Equal(TouchMovementControllerTypes.Dynamic, SaveManager.GetCurrentTouchMovementControllerType());
 		}
@@ -87,7 +87,7 @@ namespace Program.Tests
 			Assert.Equal(1, StatChanger.Instance.MainCharLifeIncrement);
 			Assert.Equal(1.5f, StatChanger.Instance.HookDistanceMultiplier);
 			Assert.Equal(1f, StatChanger.Instance.MainCharVelocityMultiplier);
-			Assert.True(ItemUnlockCentral.IsUnlocked(HookSkins.Range));
+			Assert.Equal(1, PlayerPrefs.GetInt("IsItemUnlocked_HookSkins_Range", 0));
 		}
 
 		[Fact]
@@ -201,7 +201,6 @@ namespace Program.Tests
 			Assert.Equal(new LevelIdentification(2, 10), lLevel);
 			Assert.NotEqual(new LevelIdentification(10, 2), lLevel);
 			Assert.Single(new HashSet<LevelIdentification> { lLevel, new LevelIdentification(2, 10) });
-			Assert.Equal("Level_2_10", LevelNameManager.GetLevelSceneName(lLevel));
 			foreach (string lScene in new[] { "LevelSelect_2", "MainMenu", "Level_2", "Level_x_1", "Level_1_2_3", "Level_-1_2", null })
 			{
 				Assert.Null(LevelNameManager.GetLevelIdentificationFromSceneName(lScene));

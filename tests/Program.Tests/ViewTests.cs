@@ -288,7 +288,7 @@ namespace Program.Tests
 		public void ViewLevelSelectHUDNamesTheLevelAndLeadsToLevelsCampaignsAndViews()
 		{
 			Boot();
-			SaveManager.SetLevelBeaten(new LevelIdentification(2, 3));
+			PlayerPrefs.SetInt("IsLevel_2_3_Beaten", 1);
 			var lScreen = new LevelSelectScreen();
 			GameObject lHud = Open(ViewsNames.LevelSelectHUDView, new LevelSelectHUDViewDatapack(2, lScreen));
 			Assert.Equal("The Reef - Level 2", Text(lHud, "CampaignName"));
@@ -313,7 +313,7 @@ namespace Program.Tests
 		{
 			Boot();
 			ReInput.ConnectController(new Joystick("Pad"));
-			SaveManager.SetLevelBeaten(new LevelIdentification(3, 3));
+			PlayerPrefs.SetInt("IsLevel_3_3_Beaten", 1);
 			GameObject lFirst = Open(ViewsNames.LevelSelectHUDView, new LevelSelectHUDViewDatapack(1, new LevelSelectScreen()));
 			Assert.False(Child(lFirst, "BackButton").activeSelf || Child(lFirst, "AdvanceButton").activeSelf);
 			GameObject lLast = Open(ViewsNames.LevelSelectHUDView, new LevelSelectHUDViewDatapack(3, new LevelSelectScreen()));

@@ -86,11 +86,6 @@ namespace peldador.Cydevex
 			return PersistenceManager.GetInt32(GetLevelBeatenKey(level), 0) != 0;
 		}
 
-		public static void SetLevelBeaten(LevelIdentification level)
-		{
-			PersistenceManager.SetInt32(GetLevelBeatenKey(level), 1);
-		}
-
 		public static IEnumerable<LevelIdentification> GetLevelsFinishedUnharmed()
 		{
 			var levels = new List<LevelIdentification>();

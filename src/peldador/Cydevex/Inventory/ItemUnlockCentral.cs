@@ -26,11 +26,6 @@ namespace peldador.Cydevex.Inventory
 			}
 		}
 
-		public static bool IsUnlocked(System.Enum item)
-		{
-			return PersistenceManager.GetInt32(GetKey(item), 0) != 0;
-		}
-
 		public static void Unlock(System.Enum item)
 		{
 			PersistenceManager.SetInt32(GetKey(item), 1);

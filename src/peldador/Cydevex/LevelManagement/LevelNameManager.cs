@@ -9,13 +9,7 @@ namespace peldador.Cydevex.LevelManagement
 	public static class LevelNameManager
 	{
 		private const string LEVEL_SCENE_NAME_PREFIX = "Level_";
-		private const string LEVEL_SCENE_NAME_FORMAT = LEVEL_SCENE_NAME_PREFIX + "{0}_{1}";
 		private const string LEVEL_SELECT_SCENE_NAME_FORMAT = "LevelSelect_{0}";
-
-		public static string GetLevelSceneName(LevelIdentification levelIdentification)
-		{
-			return string.Format(CultureInfo.InvariantCulture, LEVEL_SCENE_NAME_FORMAT, levelIdentification.Campaign, levelIdentification.Level);
-		}
 
 		/// <summary>The level that the scene is, or null when the scene is not a level.</summary>
 		public static LevelIdentification GetLevelIdentificationFromSceneName(string sceneName)
