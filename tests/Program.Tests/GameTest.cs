@@ -51,6 +51,17 @@ namespace Program.Tests
 			singleton.GetProperty("Instance").SetValue(null, lInstance);
 		}
 
+		/// <summary>Sets a private field of the object's class or of a base class, as a scene or prefab does.</summary>
+		protected static void Set(object target, string field, object value)
+		{
+			FieldInfo lField = null;
+			for (Type lType = target.GetType(); lField == null; lType = lType.BaseType)
+			{
+				lField = lType.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+			}
+			lField.SetValue(target, value);
+		}
+
 		/// <summary>Runs frames of 1/60 s until that much game time has passed.</summary>
 		protected static void Run(float seconds)
 		{

@@ -258,54 +258,91 @@ namespace Program.Tests
 			Assert.True(Child(lPaywall, "BtnBuy1").activeSelf && Child(lPaywall, "PayWallBG").activeSelf);
 		}
 
-		/// <summary>The level-select screen under the HUD: levels 1 to 3, level 2 selected; records the moves asked.</summary>
-		private class LevelSelectScreen : ILevelSelectContainer
+		/// <summary>
+		/// The level-select screen of a campaign as its scene holds it, on the scene's camera (one world unit a
+		/// pixel, the origin mid-screen) over the shortcuts of levels 1 to count, 300 apart; returns its HUD.
+		/// </summary>
+		private static GameObject OpenLevelSelect(int campaign, int count)
 		{
-			public event Action SelectedLevelIndexChanged { add { } remove { } }
-			public event Action<int> WhaleArrivedOnLevel { add { } remove { } }
-			public readonly List<string> Asked = new List<string>();
-
-			public int SelectedLevelIndex { get { return 2; } }
-
-			public LevelShortcutDatabase LevelShortcutDatabase { get; } = new GameObject("Levels").AddComponent<LevelShortcutDatabase>();
-
-			public LevelSelectScreen()
+			var lScreen = new GameObject("LevelSelect_" + campaign, typeof(Camera));
+			lScreen.GetComponent<Camera>().orthographicSize = 540f;
+			lScreen.transform.position = new Vector3(0f, 0f, -10f);
+			var lDatabase = new GameObject("Levels").AddComponent<LevelShortcutDatabase>();
+			for (int lLevel = count; lLevel >= 1; lLevel--)
 			{
-				for (int lLevel = 3; lLevel >= 1; lLevel--)
-				{
-					var lShortcut = new GameObject("Level" + lLevel).AddComponent<LevelShortcut>();
-					typeof(LevelShortcut).GetField("_levelIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lShortcut, lLevel);
-					lShortcut.transform.parent = LevelShortcutDatabase.transform;
-				}
+				var lShortcut = new GameObject("Level" + lLevel, typeof(BoxCollider)).AddComponent<LevelShortcut>();
+				lShortcut.GetComponent<BoxCollider>().size = new Vector3(200f, 200f, 10f);
+				lShortcut.transform.position = new Vector3(lLevel * 300f - 750f, 0f, 0f);
+				Set(lShortcut, "_levelIndex", lLevel);
+				lShortcut.transform.parent = lDatabase.transform;
 			}
-
-			public void OpenLevelSelect(int campaignId) { Asked.Add("campaign " + campaignId); }
-
-			public void OpenLevel(int levelIndex) { Asked.Add("level " + levelIndex); }
+			var lContainer = lScreen.AddComponent<LevelSelectContainer>();
+			Set(lContainer, "_campaign", campaign);
+			Set(lContainer, "_levelShortcutDatabase", lDatabase);
+			Run(0.05f);
+			return LayerManager.Instance.GetCurrentTopLayer();
 		}
 
 		[Fact]
-		public void ViewLevelSelectHUDNamesTheLevelAndLeadsToLevelsCampaignsAndViews()
+		public void ViewLevelSelectScreenSelectsLevelsAndEntersThemBehindTheWatchVideoView()
+		{
+			Boot();
+			SceneManager.LoadScene("LevelSelect_2");
+			GameObject lHud = OpenLevelSelect(2, 4);
+			Assert.Equal("The Reef - Level 1", Text(lHud, "CampaignName"));
+			Press(KeyCode.RightArrow);
+			Assert.Equal("The Reef - Level 2", Text(lHud, "CampaignName"));
+
+			Tap(960f + 450f, 540f);
+			Assert.Equal("The Reef - Level 4", Text(lHud, "CampaignName"));
+			TapOn(lHud, "PlayButton");
+			Run(0.05f);
+			GameObject lPaywall = LayerManager.Instance.GetCurrentTopLayer();
+			Assert.True(Child(lPaywall, "PayWallBG").activeSelf);
+			TapOn(lPaywall, "BtnBuy1");
+			Run(0.1f);
+			Press(KeyCode.Escape);
+			Run(2.5f);
+			Assert.True(lPaywall == null);
+			Assert.Equal("LevelSelect_2", SceneManager.GetActiveScene().name);
+
+			Press(KeyCode.LeftArrow);
+			TapOn(lHud, "PlayButton");
+			Run(0.05f);
+			TapOn(LayerManager.Instance.GetCurrentTopLayer(), "BtnWatch1");
+			Run(2.5f);
+			Assert.Equal("Level_2_3", SceneManager.GetActiveScene().name);
+		}
+
+		[Fact]
+		public void ViewLevelSelectHUDLeadsToItsViewsTheNextCampaignAndBoughtLevels()
 		{
 			Boot();
 			PlayerPrefs.SetInt("IsLevel_2_3_Beaten", 1);
-			var lScreen = new LevelSelectScreen();
-			GameObject lHud = Open(ViewsNames.LevelSelectHUDView, new LevelSelectHUDViewDatapack(2, lScreen));
-			Assert.Equal("The Reef - Level 2", Text(lHud, "CampaignName"));
+			GameObject lHud = OpenLevelSelect(2, 3);
 			Assert.False(Child(lHud, "SettingsHint").activeSelf || Child(lHud, "TabNextHint").activeSelf);
-			TapOn(lHud, "PlayButton");
-			TapOn(lHud, "BackButton");
-			TapOn(lHud, "AdvanceButton");
-			Press(KeyCode.E);
-			Assert.Equal(new[] { "level 2", "campaign 1", "campaign 3", "campaign 3" }, lScreen.Asked);
-
 			List<string> lAdded = WatchLayers();
 			TapOn(lHud, "SettingsButton");
 			Run(0.05f);
+			Press(KeyCode.RightArrow);
 			Press(KeyCode.Escape);
 			Run(0.05f);
 			Press(KeyCode.Backspace);
+			Run(0.05f);
 			Assert.Equal(new[] { "SettingsView(Clone)", "QuitView(Clone)" }, lAdded);
+			Assert.Equal("The Reef - Level 1", Text(lHud, "CampaignName"));
+			Press(KeyCode.Escape);
+			Run(0.05f);
+			Press(KeyCode.E);
+
+			Run(2.5f);
+			Assert.Equal("LevelSelect_3", SceneManager.GetActiveScene().name);
+			SaveManager.SetHasInappedFullGame();
+			OpenLevelSelect(3, 3);
+			Press(KeyCode.X);
+			Run(2.5f);
+			Assert.Equal("Level_3_1", SceneManager.GetActiveScene().name);
+			Assert.DoesNotContain("WatchVideoView(Clone)", lAdded);
 		}
 
 		[Fact]
@@ -314,9 +351,9 @@ namespace Program.Tests
 			Boot();
 			ReInput.ConnectController(new Joystick("Pad"));
 			PlayerPrefs.SetInt("IsLevel_3_3_Beaten", 1);
-			GameObject lFirst = Open(ViewsNames.LevelSelectHUDView, new LevelSelectHUDViewDatapack(1, new LevelSelectScreen()));
+			GameObject lFirst = OpenLevelSelect(1, 3);
 			Assert.False(Child(lFirst, "BackButton").activeSelf || Child(lFirst, "AdvanceButton").activeSelf);
-			GameObject lLast = Open(ViewsNames.LevelSelectHUDView, new LevelSelectHUDViewDatapack(3, new LevelSelectScreen()));
+			GameObject lLast = OpenLevelSelect(3, 3);
 			Assert.True(Child(lLast, "BackButton").activeSelf);
 			Assert.False(Child(lLast, "AdvanceButton").activeSelf || Child(lLast, "PlayButton").activeSelf);
 			Assert.True(Child(lLast, "TabBackHint").activeSelf);

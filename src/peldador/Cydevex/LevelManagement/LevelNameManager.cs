@@ -9,7 +9,13 @@ namespace peldador.Cydevex.LevelManagement
 	public static class LevelNameManager
 	{
 		private const string LEVEL_SCENE_NAME_PREFIX = "Level_";
+		private const string LEVEL_SCENE_NAME_FORMAT = LEVEL_SCENE_NAME_PREFIX + "{0}_{1}";
 		private const string LEVEL_SELECT_SCENE_NAME_FORMAT = "LevelSelect_{0}";
+
+		public static string GetLevelSceneName(LevelIdentification levelIdentification)
+		{
+			return string.Format(CultureInfo.InvariantCulture, LEVEL_SCENE_NAME_FORMAT, levelIdentification.Campaign, levelIdentification.Level);
+		}
 
 		/// <summary>The level that the scene is, or null when the scene is not a level.</summary>
 		public static LevelIdentification GetLevelIdentificationFromSceneName(string sceneName)
@@ -37,7 +43,12 @@ namespace peldador.Cydevex.LevelManagement
 			{
 				return Constants.SceneNames.MAIN_MENU;
 			}
-			return string.Format(CultureInfo.InvariantCulture, LEVEL_SELECT_SCENE_NAME_FORMAT, levelIdentification.Campaign);
+			return GetLevelSelectSceneName(levelIdentification.Campaign);
+		}
+
+		public static string GetLevelSelectSceneName(int campaign)
+		{
+			return string.Format(CultureInfo.InvariantCulture, LEVEL_SELECT_SCENE_NAME_FORMAT, campaign);
 		}
 	}
 }
