@@ -115,6 +115,15 @@ namespace Program.Tests
 			TapOn(Open(ViewsNames.PauseView), "QuitLevel");
 			Run(2.5f);
 			Assert.Equal("LevelSelect_2", SceneManager.GetActiveScene().name);
+
+			// the views of the scene left are gone from the layers: a new pause view resumes
+			var lLog = new System.IO.StringWriter();
+			System.IO.TextWriter lConsole = Console.Out;
+			Console.SetOut(lLog);
+			GameObject lPause;
+			try { Press(KeyCode.Escape); lPause = Open(ViewsNames.PauseView); Press(KeyCode.Escape); } finally { Console.SetOut(lConsole); }
+			Assert.False(Shown(lPause));
+			Assert.DoesNotContain("[Exception]", lLog.ToString());
 		}
 
 		[Fact]

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using peldador.Cydevex.AreaManagement;
 using peldador.Cydevex.Views.Loading;
+using peldador.Utils.LayerSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -105,6 +106,7 @@ namespace peldador.Cydevex
 			{
 				Checkpoint = null;
 			}
+			LayerManager.Instance.ClearAllLayers();
 			yield return SceneManager.LoadSceneAsync(sceneName);
 
 			if (loadingView != null)
