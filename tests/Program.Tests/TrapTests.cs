@@ -209,7 +209,8 @@ namespace Program.Tests
 			Boot();
 			Trap<TimedSpikedTrap>(new Vector3(400, 0, 400), "_activatedTime", 1f, "_deactivatedTime", 1f, "_timeToBegin", 0.2f);
 			var lFish = Being<SimpleFishEnemy>(new Vector3(430, 0, 400), "_life", 1);
-			var lHero = Being<MainCharacter>(new Vector3(370, 0, 400), "_startingLife", 1);
+			var lHero = Being<MainCharacter>(new Vector3(370, 0, 400));
+			lHero.CurrentLife = 1;
 			Areas();
 
 			Run(0.5f);

@@ -1,6 +1,6 @@
 /*
- * Static table of per-type boss settings, filled once when the class is first used, on the pattern
- * of TrapsConfigurations.
+ * Static table of per-type boss settings and the main character's settings, filled once when the
+ * class is first used, on the pattern of TrapsConfigurations.
  */
 using System;
 using System.Collections.Generic;
@@ -14,8 +14,11 @@ namespace peldador.Cydevex
 	{
 		private static Dictionary<Type, BossConfiguration> _sBossConfigurations;
 
+		public static MainCharacterConfiguration MainCharacterConfiguration { get; private set; }
+
 		static CharactersConfigurations()
 		{
+			MainCharacterConfiguration = new MainCharacterConfiguration { StartingLife = 5, StartingWalkVelocity = 300 };
 			_sBossConfigurations = new Dictionary<Type, BossConfiguration>
 				{
 					{ typeof(BlowfishBoss), new BossConfiguration { Life = 8, CameraFocusOffset = new Vector3(0, 0, 100), AttackConfigurations = new Dictionary<object, AttackConfiguration>() } },

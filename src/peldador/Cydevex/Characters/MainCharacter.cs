@@ -1,5 +1,6 @@
 /*
- * The player's character; Instance is the one in the scene. It walks with the walk stick of the
+ * The player's character; Instance is the one in the scene. Its starting life and walk velocity come
+ * from its configuration, with the equipped items' stats. It walks with the walk stick of the
  * Rewired controller (at half speed while poisoned) and plays the animation named by its state. A
  * collected heart gives back one life, up to its starting life. It keeps the secret-area triggers
  * it stands in, and the tiny-fish highlightable it last came to, whose hint it starts, until that
@@ -7,6 +8,7 @@
  */
 using System;
 using System.Collections.Generic;
+using peldador.Cydevex.Configurations;
 using peldador.Cydevex.Controllers;
 using UnityEngine;
 
@@ -14,10 +16,7 @@ namespace peldador.Cydevex.Characters
 {
 	public class MainCharacter : Character
 	{
-		[SerializeField]
-		private int _startingLife = 5;
-		[SerializeField]
-		private float _walkVelocity = 300.0f;
+		private MainCharacterConfiguration mConfiguration;
 
 		private readonly List<SecretAreaTrigger> mSecretAreaTriggers = new List<SecretAreaTrigger>();
 
@@ -35,7 +34,8 @@ namespace peldador.Cydevex.Characters
 			base.Awake();
 
 			Instance = this;
-			CurrentLife = _startingLife;
+			mConfiguration = CharactersConfigurations.MainCharacterConfiguration;
+			CurrentLife = mConfiguration.StartingLife;
 		}
 
 		protected override void OnDestroy()
@@ -87,7 +87,7 @@ namespace peldador.Cydevex.Characters
 			}
 
 			Vector3 lDirection = new Vector3(lAxis.x, 0, lAxis.y).NormalizedIgnoringY();
-			SetAbsoluteVelocity(LimitToPoisonedVelocity(_walkVelocity * Mathf.Min(1.0f, lAxis.magnitude)), lDirection);
+			SetAbsoluteVelocity(LimitToPoisonedVelocity(mConfiguration.StartingWalkVelocity * Mathf.Min(1.0f, lAxis.magnitude)), lDirection);
 			CurrentLookingDirection = lDirection.GetDirectionFromOffset();
 		}
 
@@ -112,7 +112,7 @@ namespace peldador.Cydevex.Characters
 
 		public void OnHeartCollected()
 		{
-			CurrentLife = Mathf.Min(CurrentLife + 1, _startingLife);
+			CurrentLife = Mathf.Min(CurrentLife + 1, mConfiguration.StartingLife);
 		}
 
 		public void AddSecretAreaTrigger(SecretAreaTrigger trigger)
