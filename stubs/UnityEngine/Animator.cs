@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Animator and ParticleSystem keep the state the game sets (the state
-// last played, speed, pending triggers; playing or not). Nothing is animated or emitted.
+// last played and its starts, speed, pending triggers; playing or not). Nothing is animated or emitted.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,17 +10,23 @@ namespace UnityEngine
 
 		public float speed { get; set; } = 1f;
 
-		// Host API: the state last started with Play ("" before any).
+		// Host API: the state last started with Play ("" before any), and how many times a state started.
 		public string CurrentState { get; private set; } = "";
+		public int Starts { get; private set; }
 
+		// As Unity's default time: the state already playing goes on, another one starts.
 		public void Play(string stateName)
 		{
-			CurrentState = stateName;
+			if (stateName != CurrentState)
+			{
+				Play(stateName, 0, 0f);
+			}
 		}
 
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			CurrentState = stateName;
+			Starts++;
 		}
 
 		public void SetTrigger(string name)

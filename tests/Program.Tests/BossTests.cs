@@ -464,6 +464,12 @@ namespace Program.Tests
 			Assert.Equal("Attacking", Anim(lBoss).CurrentState);
 			Send(lBoss, lEnds.Single(e => e.Item1 == lAttack).Item2);
 			Assert.Contains(Anim(lBoss).CurrentState, lEnds.Select(e => e.Item1));
+			for (int i = 0; i < 100; i++) // an attack chosen twice in a row plays again from its start
+			{
+				int lStarts = Anim(lBoss).Starts;
+				Send(lBoss, lEnds.Single(e => e.Item1 == Anim(lBoss).CurrentState).Item2);
+				Assert.Equal(lStarts + 1, Anim(lBoss).Starts);
+			}
 
 			string lRaised = "";
 			for (int i = 0; i < 3; i++)

@@ -1,7 +1,8 @@
 /*
  * The Cydevex boss. Once the fight starts it keeps choosing attacks by the chances of its
- * configuration and plays the animator state named as the chosen attack; the animation events that
- * CydevexBossAnimationBridge passes on drive each attack, and its end chooses the next one:
+ * configuration and plays the animator state named as the chosen attack from its start; the
+ * animation events that CydevexBossAnimationBridge passes on drive each attack, and its end chooses
+ * the next one:
  *  - trap management: lowers the spikes of the active trap group and raises those of another;
  *  - explosive orbs: conjures a ring of orbs that fly outward from the boss;
  *  - death ray: the ray grows from the boss after the start-up and ends after the attacking time;
@@ -138,7 +139,7 @@ namespace peldador.Cydevex.Characters.Bosses
 			}
 
 			mIsAttacking = true;
-			Animator.Play(mCurrentAttack.ToString());
+			Animator.Play(mCurrentAttack.ToString(), 0, 0);
 		}
 
 		/// <summary>
