@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Animator and ParticleSystem keep the state the game sets (the state
-// last played and its starts, speed, pending triggers; playing or not). Nothing is animated or emitted.
+// last played, its start time and its starts, speed, pending triggers; playing or not). Nothing is
+// animated or emitted.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,8 +11,10 @@ namespace UnityEngine
 
 		public float speed { get; set; } = 1f;
 
-		// Host API: the state last started with Play ("" before any), and how many times a state started.
+		// Host API: the state last started with Play ("" before any), the normalized time it started at,
+		// and how many times a state started.
 		public string CurrentState { get; private set; } = "";
+		public float NormalizedTime { get; private set; }
 		public int Starts { get; private set; }
 
 		// As Unity's default time: the state already playing goes on, another one starts.
@@ -26,6 +29,7 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			CurrentState = stateName;
+			NormalizedTime = normalizedTime;
 			Starts++;
 		}
 
