@@ -354,21 +354,24 @@ namespace Program.Tests
 			var lWings = lCydevex.GetComponentInChildren<WingsAnimationBridge>();
 			string lPresented = null;
 			lCydevex.FinishedFirstPresentation += b => lPresented = b.name;
-			SoundManager.PlayedSound lBefore = SoundManager.LastPlayedSound;
+			var lSounds = new List<string>();
+			SoundManager.PlayedSound lBefore = null;
 			string lLog = Log(() =>
 			{
-				Send(lBlowfish, "OnIdle", "OnAtk02Strike", "OnWalk");
-				Send(lShaman, "OnIntroBegin", "OnRanged2", "OnDisapear");
+				foreach ((BaseBoss lBoss, string lEvent) in new[] { (lBlowfish, "OnIdle"), (lBlowfish, "OnAtk02Strike"), (lBlowfish, "OnWalk"),
+					((BaseBoss)lShaman, "OnIntroBegin"), (lShaman, "OnRanged2"), (lShaman, "OnDisapear") })
+				{
+					Send(lBoss, lEvent);
+					lSounds.Add(SoundManager.LastPlayedSound.Name + (SoundManager.LastPlayedSound.Position == lBoss.Position ? " at " : " not at ") + lBoss.name);
+				}
+				lBefore = SoundManager.LastPlayedSound;
 				lWings.SendMessage("OnFinishedFirstPresentation");
 				lWings.SendMessage("onWingsFlap");
 			});
 			Assert.Equal(("CydevexBoss", lBefore), (lPresented, SoundManager.LastPlayedSound));
-			foreach (string lSound in new[] { "BlowfishBoss sound BlwIdle", "BlowfishBoss sound BlwAttack02Strike", "BlowfishBoss sound BlwWalk",
-				"ShamanBoss sound IntroBegin", "ShamanBoss sound Ranged2", "ShamanBoss sound Disapear" })
-			{
-				Assert.Contains(lSound, lLog);
-			}
-			Assert.DoesNotContain("[Error]", lLog);
+			Assert.Equal(new[] { "BlwIdle at BlowfishBoss", "BlwAttack02Strike at BlowfishBoss", "BlwWalk at BlowfishBoss",
+				"IntroBegin at ShamanBoss", "Ranged2 at ShamanBoss", "Disapear at ShamanBoss" }, lSounds);
+			Assert.Equal("", lLog);
 
 			lWings.IsBossActive = true;
 			lWings.SendMessage("onWingsFlap");

@@ -170,6 +170,12 @@ namespace peldador.Cydevex
 			PlayEffect("SkyWingFlap", position);
 		}
 
+		/// <summary>A sound that a boss's animation marks, by its cue, at the boss.</summary>
+		public static void PlayBossSoundCue(string cue, Vector3 position)
+		{
+			PlayEffect(cue, position);
+		}
+
 		private static void PlayEffect(string soundName, Vector3? position)
 		{
 			LastPlayedSound = new PlayedSound { Name = soundName, Position = position, Volume = SoundEffectVolume };

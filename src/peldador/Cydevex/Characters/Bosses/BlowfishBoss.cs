@@ -1,7 +1,7 @@
 /*
  * The blowfish boss: it stands idle, turned toward the main character once the fight has started,
  * and dies with its dying animation. The animation events that SoundBlowfishBossAnimationBridge
- * passes on only mark sounds, and they are logged.
+ * passes on only mark sounds, and they are played through the SoundManager.
  */
 using System.Collections.Generic;
 using peldador.Cydevex.GamingSocialNetwork;
@@ -61,7 +61,7 @@ namespace peldador.Cydevex.Characters.Bosses
 
 		private void PlaySoundCue(string cue)
 		{
-			Debug.Log(name + " sound " + cue);
+			SoundManager.PlayBossSoundCue(cue, Position);
 		}
 
 		#region Animation callbacks

@@ -7,7 +7,7 @@
  *  - explosive orbs: conjures a ring of orbs that fly outward from the boss;
  *  - death ray: the ray grows from the boss after the start-up and ends after the attacking time;
  *  - ping-pong: casts an orb at the main character; slashed back, it hits the boss, which falls.
- * The animation events that only mark a sound are logged.
+ * The animation events that only mark a sound are played through the SoundManager.
  */
 using System.Collections.Generic;
 using peldador.Cydevex.AreaManagement;
@@ -156,7 +156,7 @@ namespace peldador.Cydevex.Characters.Bosses
 
 		private void PlaySoundCue(string cue)
 		{
-			Debug.Log(name + " sound " + cue);
+			SoundManager.PlayBossSoundCue(cue, Position);
 		}
 
 		#endregion

@@ -8,7 +8,8 @@
  *  - multiplication: after a delay MultiplicationStarted lets the AI lift the boss to the centre; the
  *    end of the multiplying animation raises MultiplicationEnded and the copies join; each ends after
  *    the delay that follows its descent.
- * A copy is not hurt by a hit: it disappears. The animation events that only mark a sound are logged.
+ * A copy is not hurt by a hit: it disappears. The animation events that only mark a sound are played
+ * through the SoundManager.
  */
 using System;
 using System.Collections.Generic;
@@ -323,7 +324,7 @@ namespace peldador.Cydevex.Characters.Bosses
 
 		private void PlaySoundCue(string cue)
 		{
-			Debug.Log(name + " sound " + cue);
+			SoundManager.PlayBossSoundCue(cue, Position);
 		}
 
 		#endregion
