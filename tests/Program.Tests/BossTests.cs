@@ -354,21 +354,24 @@ namespace Program.Tests
 			var lWings = lCydevex.GetComponentInChildren<WingsAnimationBridge>();
 			string lPresented = null;
 			lCydevex.FinishedFirstPresentation += b => lPresented = b.name;
-			SoundManager.PlayedSound lBefore = SoundManager.LastPlayedSound;
+			var lSounds = new List<string>();
+			SoundManager.PlayedSound lBefore = null;
 			string lLog = Log(() =>
 			{
-				Send(lBlowfish, "OnIdle", "OnAtk02Strike", "OnWalk");
-				Send(lShaman, "OnIntroBegin", "OnRanged2", "OnDisapear");
+				foreach ((BaseBoss lBoss, string lEvent) in new[] { (lBlowfish, "OnIdle"), (lBlowfish, "OnAtk02Strike"), (lBlowfish, "OnWalk"),
+					((BaseBoss)lShaman, "OnIntroBegin"), (lShaman, "OnRanged2"), (lShaman, "OnDisapear") })
+				{
+					Send(lBoss, lEvent);
+					lSounds.Add(SoundManager.LastPlayedSound.Name + (SoundManager.LastPlayedSound.Position == lBoss.Position ? " at " : " not at ") + lBoss.name);
+				}
+				lBefore = SoundManager.LastPlayedSound;
 				lWings.SendMessage("OnFinishedFirstPresentation");
 				lWings.SendMessage("onWingsFlap");
 			});
 			Assert.Equal(("CydevexBoss", lBefore), (lPresented, SoundManager.LastPlayedSound));
-			foreach (string lSound in new[] { "BlowfishBoss sound BlwIdle", "BlowfishBoss sound BlwAttack02Strike", "BlowfishBoss sound BlwWalk",
-				"ShamanBoss sound IntroBegin", "ShamanBoss sound Ranged2", "ShamanBoss sound Disapear" })
-			{
-				Assert.Contains(lSound, lLog);
-			}
-			Assert.DoesNotContain("[Error]", lLog);
+			Assert.Equal(new[] { "BlwIdle at BlowfishBoss", "BlwAttack02Strike at BlowfishBoss", "BlwWalk at BlowfishBoss",
+				"IntroBegin at ShamanBoss", "Ranged2 at ShamanBoss", "Disapear at ShamanBoss" }, lSounds);
+			Assert.Equal("", lLog);
 
 			lWings.IsBossActive = true;
 			lWings.SendMessage("onWingsFlap");
@@ -464,6 +467,12 @@ namespace Program.Tests
 			Assert.Equal("Attacking", Anim(lBoss).CurrentState);
 			Send(lBoss, lEnds.Single(e => e.Item1 == lAttack).Item2);
 			Assert.Contains(Anim(lBoss).CurrentState, lEnds.Select(e => e.Item1));
+			for (int i = 0; i < 100; i++) // an attack chosen twice in a row plays again from its start
+			{
+				int lStarts = Anim(lBoss).Starts;
+				Send(lBoss, lEnds.Single(e => e.Item1 == Anim(lBoss).CurrentState).Item2);
+				Assert.Equal(lStarts + 1, Anim(lBoss).Starts);
+			}
 
 			string lRaised = "";
 			for (int i = 0; i < 3; i++)
