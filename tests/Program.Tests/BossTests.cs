@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using peldador.Cydevex;
 using peldador.Cydevex.AreaManagement;
 using peldador.Cydevex.Characters;
@@ -51,16 +50,6 @@ namespace Program.Tests
 			var lChild = new GameObject(name, components);
 			lChild.transform.parent = parent.transform;
 			return lChild;
-		}
-
-		private static void Set(object target, string field, object value)
-		{
-			FieldInfo lField = null;
-			for (Type lType = target.GetType(); lField == null; lType = lType.BaseType)
-			{
-				lField = lType.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
-			}
-			lField.SetValue(target, value);
 		}
 
 		private static Animator Anim(Component component)

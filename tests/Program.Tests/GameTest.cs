@@ -51,13 +51,13 @@ namespace Program.Tests
 			singleton.GetProperty("Instance").SetValue(null, lInstance);
 		}
 
-		/// <summary>Sets a private field of the object's class or of a base class, as a scene or prefab does.</summary>
+		/// <summary>Sets a field of the object's class or of a base class, as a scene or prefab does.</summary>
 		protected static void Set(object target, string field, object value)
 		{
 			FieldInfo lField = null;
 			for (Type lType = target.GetType(); lField == null; lType = lType.BaseType)
 			{
-				lField = lType.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+				lField = lType.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			}
 			lField.SetValue(target, value);
 		}

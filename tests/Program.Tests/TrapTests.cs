@@ -20,20 +20,6 @@ namespace Program.Tests
 	{
 		private static readonly Vector3 AREA_2 = new Vector3(1280, 0, 0);
 
-		private static void Set(object target, string field, object value)
-		{
-			for (Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (f != null)
-				{
-					f.SetValue(target, value);
-					return;
-				}
-			}
-			throw new MissingFieldException(field);
-		}
-
 		private static GameObject Child(GameObject parent, string name)
 		{
 			var lChild = new GameObject(name);

@@ -2,7 +2,6 @@
 // then the rules of the own utilities that the game's jobs rest on.
 using System;
 using System.Globalization;
-using System.Reflection;
 using peldador.Cydevex;
 using peldador.Cydevex.Views.Loading;
 using peldador.M2HLocalization;
@@ -20,11 +19,6 @@ namespace Program.Tests
 {
 	public class UtilsTests : GameTest
 	{
-		private static void SetField(object target, string name, object value)
-		{
-			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-		}
-
 		[Fact]
 		public void UtilsLocalizationAnswersFromTheShippedEnglishFile()
 		{
@@ -69,12 +63,12 @@ namespace Program.Tests
 			Boot();
 			// The view as a designer may lay it out: its panel grows in, its yes button anchored bottom right.
 			Transform lPanel = Resources.Load<GameObject>("Prefabs/Views/QuitView").transform.FindChild("Panel", false);
-			SetField(lPanel.gameObject.AddComponent<LayerSliceEffectScale>(), "_timeAndScales", new[] {
+			Set(lPanel.gameObject.AddComponent<LayerSliceEffectScale>(), "_timeAndScales", new[] {
 				new TimeAndScaleWithMarker(0f, new Vector3(0.5f, 0.5f, 0.5f), TimeAndScaleWithMarker.UseModes.Both),
 				new TimeAndScaleWithMarker(0.5f, Vector3.one, TimeAndScaleWithMarker.UseModes.Both) });
 			var lAnchor = lPanel.FindChild("YesButton", false).gameObject.AddComponent<AnchoredPositioningBehaviour>();
-			SetField(lAnchor, "_anchor", new Vector2(1f, -1f));
-			SetField(lAnchor, "_offset", new Vector3(-100f, 50f, 0f));
+			Set(lAnchor, "_anchor", new Vector2(1f, -1f));
+			Set(lAnchor, "_offset", new Vector3(-100f, 50f, 0f));
 
 			GameObject lView = LayerManager.Instance.AddLayerOnTop(ViewLoader.Instance.LoadView(ViewsNames.QuitView));
 			Assert.Equal(1f, lView.GetComponent<Camera>().depth);
@@ -142,7 +136,7 @@ namespace Program.Tests
 		public void UtilsCustomCurveGivesTheNormalizedSpaceOfANormalizedTime()
 		{
 			var lCurve = new CustomCurve();
-			SetField(lCurve, "_curve", new AnimationCurve { keys = new[] {
+			Set(lCurve, "_curve", new AnimationCurve { keys = new[] {
 				new Keyframe { time = 2f, value = 10f, inTangent = 10f, outTangent = 10f },
 				new Keyframe { time = 4f, value = 30f, inTangent = 10f, outTangent = 10f } } });
 			lCurve.Initialize();
