@@ -96,15 +96,9 @@ public class AdsMediator : MonoBehaviour
 
     private void SortProviderArrays()
     {
-        mInterstitialProviderArray.Sort((IInterstitialProvider a, IInterstitialProvider b) =>
-        {
-            return UnityEngine.Random.Range(-1, 2);
-        });
+        mInterstitialProviderArray = new List<IInterstitialProvider>(mInterstitialProviderArray.NewOrderBy(provider => UnityEngine.Random.Range(0f, 1f)));
 
-        mVideoProvidersArray.Sort((IVideoProvider a, IVideoProvider b) =>
-        {
-            return UnityEngine.Random.Range(-1, 2);
-        });
+        mVideoProvidersArray = new List<IVideoProvider>(mVideoProvidersArray.NewOrderBy(provider => UnityEngine.Random.Range(0f, 1f)));
 
         mBannerProvidersArray.Sort((IBannerProvider a, IBannerProvider b) =>
         {
@@ -335,7 +329,7 @@ public class AdsMediator : MonoBehaviour
         }
         else
         {
-            callback(false, null);
+            InternalShowInterstitial(index + 1, callback);
         }
     }
 

@@ -40,6 +40,7 @@ public class HookLineRenderer_ManualTestMode : MonoBehaviour
 
     void OnValidate()
     {
+        mLineRenderer = GetComponent<LineRenderer>();
         var normalizedDirection = (mFinalPos - mInitialPos).normalized;
         var normalDirection = Quaternion.Euler(0.0f, -90.0f, 0.0f) * normalizedDirection;
         var spaceBetweenReferencePoints = (mFinalPos - mInitialPos).magnitude / (mNumberOfSegments - 1);

@@ -19,6 +19,7 @@ public class LastInputOrigin : MonoBehaviour
 
 	private void Awake()
 	{
+		DontDestroyOnLoad(gameObject);
 	}
 
 	private void Update()

@@ -45,7 +45,7 @@ namespace peldador.Utils {
 
 			//Carregando a lingua atual
 			SystemLanguage lCurrentSystemLanguage = Application.systemLanguage;
-			bool lSucess = sCurrentLocalizationParser.Load( lCurrentSystemLanguage );
+			mHasCurrentLanguageTranslated = sCurrentLocalizationParser.Load( lCurrentSystemLanguage );
 		}
 
 		public static string GetText ( string session, string key ) {
@@ -69,10 +69,10 @@ namespace peldador.Utils {
 		public static LocalizedSessionHandle GetSession ( string session ) {
 			if ( mUsesFallback ) {
 				// Passing null as the current parser when the device language did not load makes
-				// the handle go straight to the fallback.
+				// the handle go straight to the fallback (or, without one, give empty text).
 				return new LocalizedSessionHandle( session, sFallbackLocalizationParser, mHasCurrentLanguageTranslated ? sCurrentLocalizationParser : null );
 			} else {
-				return new LocalizedSessionHandle( session, sCurrentLocalizationParser );
+				return new LocalizedSessionHandle( session, mHasCurrentLanguageTranslated ? sCurrentLocalizationParser : null );
 			}
 		}
 
@@ -80,7 +80,7 @@ namespace peldador.Utils {
 		/// Checks the current parser first, and checks the fallback only when one is in use.
 		/// </summary>
 		public static bool ContainsSession(String session) {
-			bool containsSession = sCurrentLocalizationParser.ContainsSession( session );
+			bool containsSession = mHasCurrentLanguageTranslated && sCurrentLocalizationParser.ContainsSession( session );
 			if ( !containsSession && mUsesFallback ) {
 				containsSession = sFallbackLocalizationParser.ContainsSession( session );
 			}
@@ -88,9 +88,9 @@ namespace peldador.Utils {
 		}
 
 		public static bool ContainsKey(String session, String key) {
-			bool containsKey = sCurrentLocalizationParser.ContainsKey( session, key );
+			bool containsKey = mHasCurrentLanguageTranslated && sCurrentLocalizationParser.ContainsSession( session ) && sCurrentLocalizationParser.ContainsKey( session, key );
 			if ( !containsKey && mUsesFallback ) {
-				containsKey = sFallbackLocalizationParser.ContainsKey( session, key );
+				containsKey = sFallbackLocalizationParser.ContainsSession( session ) && sFallbackLocalizationParser.ContainsKey( session, key );
 			}
 			return containsKey;
 		}

@@ -97,7 +97,12 @@ namespace peldador.Utils.LayerSystem
 
         public void InvokeButtonAction(string name, InputManager.TouchPhases touchPhase, GameObject buttonObject)
         {
-            mButtonActions[name][touchPhase].Invoke(buttonObject);
+            Dictionary<InputManager.TouchPhases, Action<GameObject>> actions;
+            Action<GameObject> action;
+            if(mButtonActions.TryGetValue(name, out actions) && actions.TryGetValue(touchPhase, out action))
+            {
+                action.Invoke(buttonObject);
+            }
         }
 
         private void RaycastAndGetData(Vector3 position, out RaycastHit[] hitInfo, out GameObject buttonObj, out ITouchable buttonScript, out GameObject scrollObj, out ScrollingArea scrollScript)
@@ -214,6 +219,8 @@ namespace peldador.Utils.LayerSystem
             {
                 mCurrentlyPressedScrollingArea.OnTouchEnded(screenPosition);
                 mCurrentlyPressedScrollingArea = null;
+                mCurrentlyPressedBtn = null;
+                mPreviouslyPressedBtn = null;
                 return true;
             }
             bool wasButtonPressed = mCurrentlyPressedBtn != null || mPreviouslyPressedBtn != null;

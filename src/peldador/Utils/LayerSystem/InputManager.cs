@@ -126,7 +126,7 @@ namespace peldador.Utils.LayerSystem
                 { 
                     touchPhase = TouchPhases.Moved; 
                 } 
-                else if(touch.phase == UnityEngine.TouchPhase.Ended) 
+                else if(touch.phase == UnityEngine.TouchPhase.Ended || touch.phase == UnityEngine.TouchPhase.Canceled) 
                 { 
                     touchPhase = TouchPhases.Ended; 
                 } 

@@ -216,9 +216,18 @@ namespace peldador.Utils.LayerSystem {
 
             foreach (KeyValuePair<GameObject, bool> key in keysToRemove) {
                 mTransitioningLayers.Remove(key);
+                IInputReceivable receivable = key.Key.GetComponent<IInputReceivable>();
+                key.Key.GetComponent<Camera>().enabled = false;
+                if (receivable.RemoveAndDestroy) {
+                    mLayersList.Remove(key.Key);
+                    mInputManager.UnregisterInputReceivable(receivable);
+                    receivable.OnBeforeLayerDestroyed();
+                    Destroy(key.Key);
+                }
             }
 
             mRemovalQueue.Clear();
+            EvaluateInputManagerBlockade();
         }
 
         public void RemoveLayer(GameObject layer, bool unstackPrevious = false, bool removeAndDestroy = false) {
@@ -312,13 +321,13 @@ namespace peldador.Utils.LayerSystem {
                 bool remove = keyPair.Value;
 
                 //Anima cada fatia por camada, por ordem de inserção
-                var insertionOrder = slices[0].InsertionOrder;
+                var insertionOrder = slices.Count > 0 ? slices[0].InsertionOrder : 0;
                 int i = 0;
                 if (receivable.HasStarted) {
                     for (; i < slices.Count && slices[i].InsertionOrder == insertionOrder; ++i) {
                         var slice = slices[i];
                         if (slice.UpdateSlice(Time.deltaTime)) {
-                            slices.RemoveAt(i);
+                            slices.RemoveAt(i--);
                         }
                     }
                 }

@@ -47,8 +47,11 @@ namespace peldador.Utils.LayerSystem
         private Vector3 mHeightIncVector;
         private int mSkippedFrames;
 
-        protected override void CustomInit(bool removing) {
+        private void Awake() {
             mOriginalFirulaValue = Firula;
+        }
+
+        protected override void CustomInit(bool removing) {
             Camera camera = transform.parent.GetComponent<Camera>();
             Vector3 size = camera.GetOrtographicDrawingSize();
             mWidth = size.x;

@@ -34,10 +34,12 @@ namespace peldador.Utils.LayerSystem {
 
 		public enum MovementTypes { ToRight, ToLeft, ToUp, ToDown }
 
+		private void Awake () {
+			mOriginalFirulaValue = Firula;
+		}
+
 		protected override void CustomInit (bool removing) {
 			//Getting the info from the original position
-
-			mOriginalFirulaValue = Firula;
 
 			Vector3 lSize = gameObject.GetSize();
 

@@ -13,11 +13,11 @@ namespace peldador.Utils.LayerSystem {
 		private float _darkening = DEFAULT_DARKENING;
 
 		protected override Color GetFinalSpriteColor ( Color initialColor ) {
-			// The three-argument Color constructor sets alpha to 1.
 			return new Color(
 				initialColor.r - _darkening,
 				initialColor.g - _darkening,
-				initialColor.b - _darkening
+				initialColor.b - _darkening,
+				initialColor.a
 			);
 		}
 
@@ -25,7 +25,8 @@ namespace peldador.Utils.LayerSystem {
 			return new Color(
 				initialColor.r - _darkening,
 				initialColor.g - _darkening,
-				initialColor.b - _darkening
+				initialColor.b - _darkening,
+				initialColor.a
 			);
 		}
 

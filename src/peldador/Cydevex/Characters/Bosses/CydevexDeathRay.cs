@@ -129,6 +129,8 @@ namespace peldador.Cydevex.Characters.Bosses
 
 		public void Begin()
 		{
+			if (mHideAnimation != null)
+				CodeAnimationManager.Instance.StopAndRemoveAnimation(mHideAnimation);
 			mIsRunning = true;
 			// The ray restarts at zero length each time, whatever length it had before.
 			SetShootingScale(0);

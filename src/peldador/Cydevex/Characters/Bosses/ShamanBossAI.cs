@@ -27,7 +27,7 @@ namespace peldador.Cydevex.Characters.Bosses {
 		}
 		#endregion
 		#region Fields
-		[SerializeField] private int _startingQuadrantIndex = 0;
+		[SerializeField] private int _startingQuadrantIndex = 1;
 		[SerializeField] private ShamanBoss _shamanBoss = null;
 		[SerializeField] private CustomCurve _quadrantTravelCurve = null;
 		[SerializeField] private CustomCurve _multiplicationTravelCurve = null;

@@ -374,12 +374,12 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 
 		private int GetTruncatedHours(float seconds)
 		{
-			return Mathf.FloorToInt(GetHours(seconds));
+			return Mathf.CeilToInt(seconds / 60f) / 60;
 		}
 		
 		private int GetTruncatedMinutes(float seconds)
 		{
-			return Mathf.CeilToInt((GetHours(seconds) - GetTruncatedHours(seconds)) * 60);
+			return Mathf.CeilToInt(seconds / 60f) % 60;
 		}
 		#endregion
 		
