@@ -100,7 +100,6 @@ namespace Program.Tests
 			var lObject = new GameObject("ShamanBossAI");
 			lObject.SetActive(false);
 			var lAI = lObject.AddComponent<ShamanBossAI>();
-			Set(lAI, "_startingQuadrantIndex", 1);
 			Set(lAI, "_shamanBoss", lBoss);
 			foreach (string lField in new[] { "_quadrantTravelCurve", "_multiplicationTravelCurve" })
 			{
@@ -323,6 +322,14 @@ namespace Program.Tests
 			Assert.Equal((lShrinking, true), (lRay.localScale, lRay.gameObject.activeSelf));
 			Run(0.3f);
 			Assert.False(lRay.gameObject.activeSelf);
+			// shot again while it shrinks, it shoots on past the end of that shrink
+			var lDeathRay = lRay.GetComponent<CydevexDeathRay>();
+			lDeathRay.Begin();
+			lDeathRay.End();
+			Run(0.1f);
+			lDeathRay.Begin();
+			Run(1f);
+			Assert.Equal((1f, true), (lRay.localScale.x, lRay.gameObject.activeSelf));
 
 			string lStates = "";
 			foreach (string lEvent in new[] { "OnPingPongFallStart", "OnPingPongRiseStart", "OnPingPongRiseEnd" })

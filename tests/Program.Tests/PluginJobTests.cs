@@ -112,6 +112,7 @@ namespace Program.Tests
 			Assert.Empty(lResults);
 			Run(0.2f);
 			Assert.Equal(new[] { (false, (Type)null) }, lResults);
+			Assert.False(Ads.IsShowingInterstitial);
 
 			lListener.SetActive(true);
 			lListener.SendMessage("onAppLovinEventReceived", "HIDDENINTER");

@@ -31,6 +31,7 @@ namespace Program.Tests
 			Assert.Contains("+ WhiteLoadingView", lFirst);
 			Assert.Contains("active scene: Cinematics", lFirst);
 			Assert.DoesNotContain("active scene: MainMenu", lFirst);
+			Assert.DoesNotContain("- LastInputOrigin", lFirst);
 			Assert.DoesNotContain("[Exception]", lFirst);
 
 			string lSecond = Start(lPrefs, 200);

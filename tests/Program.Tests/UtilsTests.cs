@@ -1,6 +1,7 @@
 // The jobs of peldador.Utils: the translations that the start loads and the layer system that shows views,
 // then the rules of the own utilities that the game's jobs rest on.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using peldador.Cydevex;
 using peldador.Cydevex.Views.Loading;
@@ -50,10 +51,44 @@ namespace Program.Tests
 				Assert.True(LocalizationManager.ContainsSession("UI"));
 				Assert.True(LocalizationManager.ContainsKey("UI", "BUY"));
 				Assert.Throws<InvalidOperationException>(() => LocalizationManager.Load<M2HLocalizationParser>(SystemLanguage.German));
+
+				LocalizationManager.Load<AssetLikeParser>();
+				Assert.True(LocalizationManager.ContainsSession("UI"));
+				Assert.False(LocalizationManager.ContainsKey("NO_SUCH_SESSION", "BUY"));
+				LocalizationManager.LoadWithoutFallback<AssetLikeParser>();
+				Assert.Equal("", LocalizationManager.GetText("UI", "BUY"));
+				Assert.False(LocalizationManager.ContainsKey("UI", "BUY"));
+				CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+				LocalizationManager.Load<AssetLikeParser>();
+				Assert.False(LocalizationManager.ContainsKey("NO_SUCH_SESSION", "BUY"));
 			}
 			finally
 			{
 				CultureInfo.CurrentUICulture = lCulture;
+			}
+		}
+
+		/// <summary>
+		/// The shipped files read with the contract of the asset parser: a lookup needs a loaded file, and
+		/// ContainsKey throws for a session that the file lacks.
+		/// </summary>
+		private class AssetLikeParser : M2HLocalizationParser
+		{
+			private bool mLoaded;
+
+			public override bool Load(SystemLanguage systemLanguage)
+			{
+				return mLoaded = base.Load(systemLanguage);
+			}
+
+			public override bool ContainsSession(string session)
+			{
+				return mLoaded ? base.ContainsSession(session) : throw new NullReferenceException();
+			}
+
+			public override bool ContainsKey(string session, string key)
+			{
+				return ContainsSession(session) ? base.ContainsKey(session, key) : throw new KeyNotFoundException(session);
 			}
 		}
 
@@ -85,6 +120,73 @@ namespace Program.Tests
 			Run(0.5f);
 			Assert.Equal(Vector3.one, lYes.localScale);
 			Assert.Equal(2f, LayerManager.Instance.AddLayerOnTop(ViewLoader.Instance.LoadView(ViewsNames.QuitView)).GetComponent<Camera>().depth);
+
+			// a view with no slices is in place at once
+			GameObject lBare = ViewLoader.Instance.LoadView(ViewsNames.QuitView);
+			lBare.transform.FindChild("Panel", false).SetParent(null, true);
+			LayerManager.Instance.AddLayerOnTop(lBare);
+			Run(1f);
+			Press(KeyCode.Escape);
+			Assert.False(LayerManager.Instance.IsLayerAdded(lBare));
+		}
+
+		[Theory]
+		[InlineData(typeof(LayerSliceEffectMovement))]
+		[InlineData(typeof(LayerSliceEffectRealMovement))]
+		public void UtilsLayerSlideOvershootsEachTimeTheViewIsShown(Type effect)
+		{
+			Boot();
+			GameObject lTemplate = Resources.Load<GameObject>("Prefabs/Views/QuitView").transform.FindChild("Panel", false).gameObject;
+			lTemplate.AddComponent<MeshRenderer>();
+			object lEffect = typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(effect).Invoke(lTemplate, null);
+			Set(lEffect, "Firula", true);
+			GameObject lView = ViewLoader.Instance.LoadView(ViewsNames.QuitView);
+			Transform lPanel = lView.transform.FindChild("Panel", false);
+			for (int lShown = 1; lShown <= 2; lShown++)
+			{
+				LayerManager.Instance.AddLayerOnTop(lView);
+				float lFurthest = float.MinValue;
+				for (int i = 0; i < 60; i++)
+				{
+					EngineLoop.Frame(1f / 60f);
+					lFurthest = Math.Max(lFurthest, lPanel.position.x);
+				}
+				Assert.True(lFurthest > lPanel.position.x + 0.01f, "shown " + lShown);
+				LayerManager.Instance.RemoveLayer(lView);
+				Run(1f);
+			}
+		}
+
+		[Fact]
+		public void UtilsLayerButtonsInAScrollingAreaAndButtonsWithoutActionsTakeTouches()
+		{
+			Boot();
+			Transform lTemplate = Resources.Load<GameObject>("Prefabs/Views/QuitView").transform.FindChild("Panel", false);
+			lTemplate.gameObject.AddComponent<BoxCollider>().size = new Vector3(1200, 600, 10);
+			lTemplate.gameObject.AddComponent<ScrollingArea>();
+			GameObject lView = LayerManager.Instance.AddLayerOnTop(ViewLoader.Instance.LoadView(ViewsNames.QuitView));
+			Run(0.1f);
+			Tap(1160f, 440f);
+			Assert.True(Application.QuitRequested);
+
+			// a touch that begins beside the yes button and ends on it does not press it
+			Application.QuitRequested = false;
+			Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(960f, 700f), phase = TouchPhase.Began });
+			EngineLoop.Frame(1f / 60f);
+			Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(1160f, 440f), phase = TouchPhase.Ended });
+			EngineLoop.Frame(1f / 60f);
+			Assert.False(Application.QuitRequested);
+
+			// a button whose actions are gone takes its touch, and the others still work
+			lView.GetComponent<IInputReceivable>().UnregisterButtonAction("YesButton");
+			var lLog = new System.IO.StringWriter();
+			System.IO.TextWriter lConsole = Console.Out;
+			Console.SetOut(lLog);
+			try { Tap(1160f, 440f); } finally { Console.SetOut(lConsole); }
+			Assert.DoesNotContain("[Exception]", lLog.ToString());
+			Tap(760f, 440f);
+			Run(1f);
+			Assert.False(LayerManager.Instance.IsLayerAdded(lView));
 		}
 
 		[Fact]
@@ -117,6 +219,8 @@ namespace Program.Tests
 			Assert.Same(lTop, lManager.GetCurrentTopLayer());
 			lManager.ClearAllLayers();
 			Assert.Null(lManager.GetCurrentTopLayer());
+			Run(0.1f);
+			Assert.True(lTop == null);
 		}
 
 		[Fact]
