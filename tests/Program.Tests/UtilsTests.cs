@@ -177,6 +177,18 @@ namespace Program.Tests
 			EngineLoop.Frame(1f / 60f);
 			Assert.False(Application.QuitRequested);
 
+			// nor does it after a view put on top while the yes button was held has gone
+			Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(1160f, 440f), phase = TouchPhase.Began });
+			EngineLoop.Frame(1f / 60f);
+			Input.SetTouches();
+			LayerManager.Instance.RemoveLayer(LayerManager.Instance.AddLayerOnTop(ViewLoader.Instance.LoadView(ViewsNames.PleaseWaitView)));
+			Run(1f);
+			Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(960f, 900f), phase = TouchPhase.Began });
+			EngineLoop.Frame(1f / 60f);
+			Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(1160f, 440f), phase = TouchPhase.Ended });
+			EngineLoop.Frame(1f / 60f);
+			Assert.False(Application.QuitRequested);
+
 			// a button whose actions are gone takes its touch, and the others still work
 			lView.GetComponent<IInputReceivable>().UnregisterButtonAction("YesButton");
 			var lLog = new System.IO.StringWriter();

@@ -93,6 +93,7 @@ namespace peldador.Utils.LayerSystem
             {
                 mCurrentlyPressedBtn.OnTouchEnded();
             }
+            mCurrentlyPressedBtn = mPreviouslyPressedBtn = null;
         }
 
         public void InvokeButtonAction(string name, InputManager.TouchPhases touchPhase, GameObject buttonObject)
