@@ -229,10 +229,11 @@ namespace Program.Tests
 			Run(0.1f);
 			Assert.True(lDestroyed == null);
 			Assert.Same(lTop, lManager.GetCurrentTopLayer());
+			GameObject lSliding = lManager.AddLayerOnTop(ViewLoader.Instance.LoadView(ViewsNames.QuitView));
 			lManager.ClearAllLayers();
 			Assert.Null(lManager.GetCurrentTopLayer());
 			Run(0.1f);
-			Assert.True(lTop == null);
+			Assert.True(lTop == null && lSliding == null);
 		}
 
 		[Fact]
