@@ -33,7 +33,7 @@ namespace peldador.Cydevex
 		{
 			var renderers = this.GetComponentsInChildren<Renderer>().Where(lRenderer => !(lRenderer is ParticleSystemRenderer) && !(lRenderer is TrailRenderer)).ToArray();
 			
-			Bounds bounds = renderers.First().bounds;
+			Bounds bounds = renderers.Length == 0 ? new Bounds(transform.position, Vector3.zero) : renderers.First().bounds;
 			
 			if (renderers.Length > 1)
 			{
