@@ -301,8 +301,7 @@ namespace peldador.Utils.LayerSystem {
         }
 
         private void EvaluateInputManagerBlockade() {
-            bool flag = mTransitioningLayers.Keys.Where(layerAndFlag => layerAndFlag.Key.activeSelf).Count() != 0;
-            mInputManager.IsInputBlocked = flag;
+            mInputManager.IsInputBlocked = mTransitioningLayers.Keys.Where(layerAndFlag => layerAndFlag.Key.activeSelf).Count() != 0;
         }
 
         public void ForceInputBlockValue(bool value) {
