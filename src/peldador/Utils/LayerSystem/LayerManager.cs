@@ -137,8 +137,7 @@ namespace peldador.Utils.LayerSystem {
                 var camerasInLayers = from layer in mLayersList
                                       select layer.GetComponent<Camera>();
 
-                var lastDepth = camerasInLayers.NewOrderBy(camera => camera.depth).Last().depth;
-                depth = lastDepth;
+                depth = camerasInLayers.NewOrderBy(camera => camera.depth).Last().depth;
             }
             return depth;
         }
