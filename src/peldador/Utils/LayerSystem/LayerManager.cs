@@ -338,8 +338,8 @@ namespace peldador.Utils.LayerSystem {
                             Destroy(layerObj);
                         }
                         else {
-                            var z = layerObj.GetComponentsInChildren<LayerSlice>();
-                            foreach (var slice in z) {
+                            var childSlices = layerObj.GetComponentsInChildren<LayerSlice>();
+                            foreach (var slice in childSlices) {
                                 slice.Reset();
                             }
                         }
