@@ -62,23 +62,23 @@ namespace peldador.Utils.LayerSystem {
 			switch ( MovementType ) {
 			case MovementTypes.ToLeft:
 				mInitialPosition = OriginalPosition + mWidthIncVector;
-				float lFloat = Mathf.Abs( mFinalPosition.x - mInitialPosition.x ) * _sharePositionModifier;
-				mFirulaPosition = new Vector3( mFinalPosition.x - lFloat, mFinalPosition.y, mFinalPosition.z );
+				float lOvershoot = Mathf.Abs( mFinalPosition.x - mInitialPosition.x ) * _sharePositionModifier;
+				mFirulaPosition = new Vector3( mFinalPosition.x - lOvershoot, mFinalPosition.y, mFinalPosition.z );
 				break;
 			case MovementTypes.ToRight:
 				mInitialPosition = OriginalPosition - mWidthIncVector;
-				lFloat = Mathf.Abs( mFinalPosition.x - mInitialPosition.x ) * _sharePositionModifier;
-				mFirulaPosition = new Vector3( mFinalPosition.x + lFloat, mFinalPosition.y, mFinalPosition.z );
+				lOvershoot = Mathf.Abs( mFinalPosition.x - mInitialPosition.x ) * _sharePositionModifier;
+				mFirulaPosition = new Vector3( mFinalPosition.x + lOvershoot, mFinalPosition.y, mFinalPosition.z );
 				break;
 			case MovementTypes.ToUp:
 				mInitialPosition = OriginalPosition - mHeightIncVector;
-				lFloat = Mathf.Abs( mFinalPosition.y - mInitialPosition.y ) * _sharePositionModifier;
-				mFirulaPosition = new Vector3( mFinalPosition.x, mFinalPosition.y + lFloat, mFinalPosition.z );
+				lOvershoot = Mathf.Abs( mFinalPosition.y - mInitialPosition.y ) * _sharePositionModifier;
+				mFirulaPosition = new Vector3( mFinalPosition.x, mFinalPosition.y + lOvershoot, mFinalPosition.z );
 				break;
 			case MovementTypes.ToDown:
 				mInitialPosition = OriginalPosition + mHeightIncVector;
-				lFloat = Mathf.Abs( mFinalPosition.y - mInitialPosition.y ) * _sharePositionModifier;
-				mFirulaPosition = new Vector3( mFinalPosition.x, mFinalPosition.y - lFloat, mFinalPosition.z );
+				lOvershoot = Mathf.Abs( mFinalPosition.y - mInitialPosition.y ) * _sharePositionModifier;
+				mFirulaPosition = new Vector3( mFinalPosition.x, mFinalPosition.y - lOvershoot, mFinalPosition.z );
 				break;
 			default:
 				break;
