@@ -87,9 +87,9 @@ namespace peldador.Utils.LayerSystem {
 			// Removing swaps the endpoints so the layer leaves the way it arrived, and it skips
 			// the overshoot phase.
 			if ( removing ) {
-				Vector3 lVector = mInitialPosition;
+				Vector3 lInitialPosition = mInitialPosition;
 				mInitialPosition = mFinalPosition;
-				mFinalPosition = lVector;
+				mFinalPosition = lInitialPosition;
 				Firula = false;
 			}
 
