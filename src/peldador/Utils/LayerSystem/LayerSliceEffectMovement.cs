@@ -122,7 +122,7 @@ namespace peldador.Utils.LayerSystem
             float normalizedElapsedTime = mElapsedTime / mTargetTime;
 
             //Um hack aqui para skipar frames durante a animação, caso você queira ver se a animação está boa
-            if (mSkippedFrames < 0) {
+            if (mSkippedFrames < SKIP_FRAME_COUNT) {
                 mSkippedFrames++;
                 return false;
             }
