@@ -77,15 +77,15 @@ namespace peldador.Utils.LayerSystem
 
         public void RegisterInputReceivable(IInputReceivable receivable, bool inputShallNotPass, int priority, bool listenOnEffects)
         {   
-            foreach (var receivablePair in mReceivablesList.Select(receivablePriorityPair => receivablePriorityPair.Receivable))
+            foreach (var registeredReceivable in mReceivablesList.Select(receivablePriorityPair => receivablePriorityPair.Receivable))
             {
-                receivablePair.ResetFingerId();
+                registeredReceivable.ResetFingerId();
             }
 
             int index = 0;
-            foreach(var obj in mReceivablesList)
+            foreach(var receivablePair in mReceivablesList)
             {
-                if(priority >= obj.Priority)
+                if(priority >= receivablePair.Priority)
                 {
                     break;
                 }
