@@ -178,9 +178,9 @@ namespace peldador.Utils.LayerSystem
             return (IsInputBlocked && receivablePriorityPair.ListenOnEffects == false) ? false : testMethod(receivablePriorityPair);
         }
 
-        private void ProcessTouchPhase(int fingerId, Vector3 mousePosition, TouchPhases newTouchPhase, List<GaiaTouch> listOfEventsToFire)
+        private void ProcessTouchPhase(int fingerId, Vector3 touchPosition, TouchPhases newTouchPhase, List<GaiaTouch> listOfEventsToFire)
         {
-            GaiaTouch gaiaTouch = new GaiaTouch(newTouchPhase, fingerId, mousePosition);
+            GaiaTouch gaiaTouch = new GaiaTouch(newTouchPhase, fingerId, touchPosition);
 
             switch(newTouchPhase)
             {
@@ -195,7 +195,7 @@ namespace peldador.Utils.LayerSystem
                     if(mTouchesByFingerId.ContainsKey(fingerId))
                     {
                         var lastPos = mTouchesByFingerId[fingerId].TouchPos;
-                        testForChange = lastPos.x != mousePosition.x || lastPos.y != mousePosition.y;
+                        testForChange = lastPos.x != touchPosition.x || lastPos.y != touchPosition.y;
                     }
 
                     if(testForChange)
