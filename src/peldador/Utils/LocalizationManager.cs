@@ -60,8 +60,7 @@ namespace peldador.Utils {
 		public static string GetConcatenatedTexts ( string session, params string[] keys ) {
 			string[] lTexts = new string[keys.Length];
 			for ( int i = 0; i < keys.Length; i++ ) {
-				string lLocalizedSentence = GetText( session, keys[i] );
-				lTexts[i] = lLocalizedSentence;
+				lTexts[i] = GetText( session, keys[i] );
 			}
 			return lTexts.ConcatenateWithLineBreaks();
 		}
