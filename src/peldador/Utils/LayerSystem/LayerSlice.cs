@@ -11,8 +11,8 @@ namespace peldador.Utils.LayerSystem
         LayerSliceEffect mEffectiveEffect;
 
         private void Awake() {
-            var effect = GetComponents<LayerSliceEffect>();
-            if (effect.Length == 2) {
+            var effects = GetComponents<LayerSliceEffect>();
+            if (effects.Length == 2) {
                 mMovementEffect = GetComponent<LayerSliceEffectMovement>();
                 mFadeEffect = GetComponent<BaseLayerSliceEffectFade>();
             }
