@@ -30,10 +30,10 @@ namespace peldador.Utils.LayerSystem
             }
             mElapsedTime = 0;
 
-            var value = removing ? 1 : 0;
+            var initialAlpha = removing ? 1 : 0;
             for (int i = 0; i < mColorContainers.Length; ++i) {
-                mInitialColors[i] = new Color(mOriginalInitialColors[i].r, mOriginalInitialColors[i].g, mOriginalInitialColors[i].b, mOriginalInitialColors[i].a * value);
-                mFinalColors[i] = new Color(mOriginalFinalColors[i].r, mOriginalFinalColors[i].g, mOriginalFinalColors[i].b, mOriginalFinalColors[i].a * (1 - value));
+                mInitialColors[i] = new Color(mOriginalInitialColors[i].r, mOriginalInitialColors[i].g, mOriginalInitialColors[i].b, mOriginalInitialColors[i].a * initialAlpha);
+                mFinalColors[i] = new Color(mOriginalFinalColors[i].r, mOriginalFinalColors[i].g, mOriginalFinalColors[i].b, mOriginalFinalColors[i].a * (1 - initialAlpha));
             }
             SetColors(0);
         }
