@@ -11,10 +11,10 @@ namespace peldador.Utils.LayerSystem {
 	public abstract class AbstractColorEffect : ITouchableEffects {
 
 		private const float DARKENING = 100f / 255f;
-		private Color[] INITIAL_COLOR_TEXTS;
-		private Color[] INITIAL_COLOR_SPRITES;
-		private Color[] FINAL_COLOR_TEXTS;
-		private Color[] FINAL_COLOR_SPRITES;
+		private Color[] mInitialTextColors;
+		private Color[] mInitialSpriteColors;
+		private Color[] mFinalTextColors;
+		private Color[] mFinalSpriteColors;
 		private IColorContainer[] mSpriteContainers;
 		private IColorContainer[] mTextContainers;
 
@@ -36,16 +36,16 @@ namespace peldador.Utils.LayerSystem {
 		/// touches become the new resting colour.
 		/// </summary>
 		private void CreateColorVectors () {
-			INITIAL_COLOR_TEXTS = new Color[mTextContainers.Length];
-			FINAL_COLOR_TEXTS = new Color[mTextContainers.Length];
+			mInitialTextColors = new Color[mTextContainers.Length];
+			mFinalTextColors = new Color[mTextContainers.Length];
 			for ( int i = 0; i < mTextContainers.Length; i++ ) {
-				FINAL_COLOR_TEXTS[i] = GetFinalTextColor( INITIAL_COLOR_TEXTS[i] = mTextContainers[i].Color );
+				mFinalTextColors[i] = GetFinalTextColor( mInitialTextColors[i] = mTextContainers[i].Color );
 			}
 
-			INITIAL_COLOR_SPRITES = new Color[mSpriteContainers.Length];
-			FINAL_COLOR_SPRITES = new Color[mSpriteContainers.Length];
+			mInitialSpriteColors = new Color[mSpriteContainers.Length];
+			mFinalSpriteColors = new Color[mSpriteContainers.Length];
 			for ( int i = 0; i < mSpriteContainers.Length; i++ ) {
-				FINAL_COLOR_SPRITES[i] = GetFinalSpriteColor( INITIAL_COLOR_SPRITES[i] = mSpriteContainers[i].Color );
+				mFinalSpriteColors[i] = GetFinalSpriteColor( mInitialSpriteColors[i] = mSpriteContainers[i].Color );
 			}
 		}
 
@@ -53,11 +53,11 @@ namespace peldador.Utils.LayerSystem {
 			CreateColorVectors();
 
 			for ( int i = 0; i < mTextContainers.Length; i++ ) {
-				mTextContainers[i].Color = FINAL_COLOR_TEXTS[i];
+				mTextContainers[i].Color = mFinalTextColors[i];
 			}
 
 			for ( int i = 0; i < mSpriteContainers.Length; i++ ) {
-				mSpriteContainers[i].Color = FINAL_COLOR_SPRITES[i];
+				mSpriteContainers[i].Color = mFinalSpriteColors[i];
 			}
 		}
 
@@ -66,11 +66,11 @@ namespace peldador.Utils.LayerSystem {
 		/// </summary>
 		public override void OnTouchEnded () {
 			for ( int i = 0; i < mTextContainers.Length; i++ ) {
-				mTextContainers[i].Color = INITIAL_COLOR_TEXTS[i];
+				mTextContainers[i].Color = mInitialTextColors[i];
 			}
 
 			for ( int i = 0; i < mSpriteContainers.Length; i++ ) {
-				mSpriteContainers[i].Color = INITIAL_COLOR_SPRITES[i];
+				mSpriteContainers[i].Color = mInitialSpriteColors[i];
 			}
 		}
 	}
