@@ -35,12 +35,7 @@ namespace peldador.Cydevex
 		{
 			if (shouldOverride || !state.Equals(this.CurrentState))
 			{
-				bool flag = false;
 				if (this.mStates.Contains(state))
-				{
-					flag = true;
-				}
-				if (flag)
 				{
 					this._mCurrentState = state;
 					if (this.OnStateChanged != null)
