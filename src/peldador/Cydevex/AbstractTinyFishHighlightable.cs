@@ -74,12 +74,12 @@ namespace peldador.Cydevex
 
 		private void HandleTriggerEnter(Collider collider)
 		{
-			ColliderContainer component = collider.GetComponent<ColliderContainer>();
-			if (component != null && component.Owner is MainCharacter)
+			ColliderContainer colliderContainer = collider.GetComponent<ColliderContainer>();
+			if (colliderContainer != null && colliderContainer.Owner is MainCharacter)
 			{
 				this.OnPlayerEnteredTrigger();
 				this.DestroyHighlightableTriggerObject();
-				(component.Owner as MainCharacter).OnCollidedWithTinyFishHighlightable(this);
+				(colliderContainer.Owner as MainCharacter).OnCollidedWithTinyFishHighlightable(this);
 			}
 		}
 

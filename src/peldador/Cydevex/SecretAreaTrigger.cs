@@ -9,18 +9,18 @@ namespace peldador.Cydevex
 
 		private void OnTriggerEnter(Collider collider)
 		{
-			ColliderContainer component = collider.GetComponent<ColliderContainer>();
-			if (component != null && component.Owner is MainCharacter)
+			ColliderContainer colliderContainer = collider.GetComponent<ColliderContainer>();
+			if (colliderContainer != null && colliderContainer.Owner is MainCharacter)
 			{
-				this.mCurrentlyCollidingChar = (component.Owner as MainCharacter);
+				this.mCurrentlyCollidingChar = (colliderContainer.Owner as MainCharacter);
 				this.mCurrentlyCollidingChar.AddSecretAreaTrigger(this);
 			}
 		}
 
 		private void OnTriggerExit(Collider collider)
 		{
-			ColliderContainer component = collider.GetComponent<ColliderContainer>();
-			if (component != null && component.Owner is MainCharacter && component.Owner as MainCharacter == this.mCurrentlyCollidingChar)
+			ColliderContainer colliderContainer = collider.GetComponent<ColliderContainer>();
+			if (colliderContainer != null && colliderContainer.Owner is MainCharacter && colliderContainer.Owner as MainCharacter == this.mCurrentlyCollidingChar)
 			{
 				this.mCurrentlyCollidingChar.RemoveSecretAreaTrigger(this);
 				this.mCurrentlyCollidingChar = null;
