@@ -17,9 +17,9 @@ namespace peldador.Cydevex
 
 		protected override void OnDidAwake()
 		{
-			AbstractPushableObject componentInChildren = base.GetComponentInChildren<AbstractPushableObject>();
-			componentInChildren.StartedPushing += this.HandleStartedPushing;
-			componentInChildren.StoppedPushing += this.HandleStoppedPushing;
+			AbstractPushableObject pushableObject = base.GetComponentInChildren<AbstractPushableObject>();
+			pushableObject.StartedPushing += this.HandleStartedPushing;
+			pushableObject.StoppedPushing += this.HandleStoppedPushing;
 		}
 
 		private void HandleStoppedPushing(object sender, EventArgs e)
