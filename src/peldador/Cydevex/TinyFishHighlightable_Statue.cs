@@ -37,7 +37,7 @@ namespace peldador.Cydevex
 			if (!this.mAlreadyPushedEnough && this.mIsPushing)
 			{
 				this.mElapsedPushing += deltaTime;
-				if (this.mElapsedPushing >= 0.75f)
+				if (this.mElapsedPushing >= TIME_NEEDED_TO_PUSH)
 				{
 					this.mAlreadyPushedEnough = true;
 					this.OnHighlightableObjectiveCompleted();
