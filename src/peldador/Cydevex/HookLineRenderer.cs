@@ -91,8 +91,7 @@ namespace peldador.Cydevex
         private float ConvertXToZeroBasedTwoPiInterval(float x)
         {
             var xWithoutCharacterOffset = x - mInitialPos.x;
-            var val = (xWithoutCharacterOffset * GetPiBasedIntervalMaxValue()) / (mFinalPos - mInitialPos).magnitude;
-            return val;
+            return (xWithoutCharacterOffset * GetPiBasedIntervalMaxValue()) / (mFinalPos - mInitialPos).magnitude;
         }
 
         private float ApplyWaveDecayOnY(float y, float normalizedX)
