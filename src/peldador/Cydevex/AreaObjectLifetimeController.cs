@@ -43,12 +43,7 @@ namespace peldador.Cydevex
 				}
 			}
 			
-			var size = bounds.size;
-			var boundsCenter = bounds.center;
-			
-			Bounds boundsIn2DSpace = new Bounds(boundsCenter, size);
-			
-			return boundsIn2DSpace;
+			return bounds;
 		}
 		
 		private Collider FindCollider()
