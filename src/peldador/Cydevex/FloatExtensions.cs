@@ -11,7 +11,7 @@ namespace peldador.Cydevex {
                 angle = Mathf.PI - angle;
             }
 
-            float determinedCompensation = Mathf.Atan(Mathf.Tan(normalizedAngle) / 1.414f);
+            float determinedCompensation = Mathf.Atan(Mathf.Tan(normalizedAngle) / Constants.CAMERA_Y_DISTORTION);
 
             float compensatedAngle = normalizedAngle - (Mathf.Abs(angle) - Mathf.Abs(determinedCompensation)) * Mathf.Sign(determinedCompensation);
 

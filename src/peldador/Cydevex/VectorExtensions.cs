@@ -15,12 +15,12 @@ namespace peldador.Cydevex
 		public static Vector2 GetDistortionVector(this Vector2 normalizedCoordinates)
 		{
 			// Only Y is stretched: (1, 1) becomes (1, 1.414).
-			return new Vector2(normalizedCoordinates.x, normalizedCoordinates.y * 1.414f);
+			return new Vector2(normalizedCoordinates.x, normalizedCoordinates.y * Constants.CAMERA_Y_DISTORTION);
 		}
 
 		public static Vector3 GetDistortionVector(this Vector3 normalizedCoordinates)
 		{
-			return new Vector3(normalizedCoordinates.x, normalizedCoordinates.y * 1.414f, normalizedCoordinates.z * 1.414f);
+			return new Vector3(normalizedCoordinates.x, normalizedCoordinates.y * Constants.CAMERA_Y_DISTORTION, normalizedCoordinates.z * Constants.CAMERA_Y_DISTORTION);
 		}
 
 		public static float GetDistortionScale(this Vector2 normalizedCoordinates)
