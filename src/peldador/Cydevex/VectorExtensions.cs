@@ -127,7 +127,7 @@ namespace peldador.Cydevex
 			return new Vector3(position.x, targetY, position.z + distance);
 		}
 
-		public static Vector2 ClampDeadzone(this Vector2 axis, float deadzone = 0.0225f)
+		public static Vector2 ClampDeadzone(this Vector2 axis, float deadzone = Constants.SQUARED_DEADZONE_VALUE)
 		{
 			if (IsAxisEmpty(axis, deadzone))
 			{
@@ -137,7 +137,7 @@ namespace peldador.Cydevex
 			return axis;
 		}
 		
-		public static bool IsAxisEmpty(this Vector2 axis, float deadzone = 0.0225f)
+		public static bool IsAxisEmpty(this Vector2 axis, float deadzone = Constants.SQUARED_DEADZONE_VALUE)
 		{
 			// Compares the squared length, so the default 0.0225 equals a radius of 0.15; (0.1,
 			// 0.1) has 0.02 and counts as empty.
