@@ -42,7 +42,7 @@ namespace peldador.Cydevex
 				CodeAnimationManager.Initialize();
 				OverallPausableBehaviourGroup.Create();
 				ControllerManager.AddController(new RewiredController());
-				LayerManager.Initialize(1920, 1080, 540f, false);
+				LayerManager.Initialize(Constants.GAME_WIDTH, Constants.GAME_HEIGHT, Constants.GAME_ORTOGRAPHIC_SIZE, false);
 				LayerManager.Instance.YOffset = 40000f;
 				LayerManager.Instance.ZOffset = 20000f;
 				LoadingManager.Initialize(delegate
@@ -59,7 +59,7 @@ namespace peldador.Cydevex
 						return whiteLoadingView;
 					}
 					return null;
-				}, 2f);
+				}, Constants.LOADING_FORCED_TIME);
 				LoadingManagerAdditions.Initialize();
 				LoadingManager.SetCanReleaseLoadingFunc(() => SoundManager.IsThereAnyLoadingPending() == false);
 				SoundManager.Initialize();
