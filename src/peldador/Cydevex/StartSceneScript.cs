@@ -9,7 +9,7 @@ namespace peldador.Cydevex
 			SoundManager.LoadBank(SoundManager.eBankIDs.LevelSelect);
 			if (!SaveManager.GetHasAlreadySeenIntroCinematic())
 			{
-				LoadingManager.LoadAnotherScene("Cinematics", delegate
+				LoadingManager.LoadAnotherScene(Constants.SceneNames.CINEMATICS, delegate
 				{
 					SoundManager.LoadBank(SoundManager.eBankIDs.SharedGameplay);
 				}, CutsceneType.Intro);
@@ -17,7 +17,7 @@ namespace peldador.Cydevex
 			else
 			{
 				SoundManager.LoadBank(SoundManager.eBankIDs.SharedGameplay);
-				LoadingManager.LoadAnotherScene("MainMenu", delegate
+				LoadingManager.LoadAnotherScene(Constants.SceneNames.MAIN_MENU, delegate
 				{
 					SoundManager.LoadBank(SoundManager.eBankIDs.Chapter1);
 					SoundManager.LoadBank(SoundManager.eBankIDs.Chapter2);

@@ -65,7 +65,7 @@ namespace peldador.Cydevex
 				SoundManager.Initialize();
 				LastInputOrigin.Instance.ToString();
 				Scene scene = SceneManager.GetActiveScene();
-				if (scene.name != "StartScene")
+				if (scene.name != Constants.SceneNames.START)
 				{
 					SoundManager.LoadAllBanks();
 				}
