@@ -89,7 +89,7 @@ namespace peldador.Cydevex {
 		//	Achievements - Matching killed enemies.
 		public const int ACHIEVEMENT_CAMPAIGN_KILLS_NUMBER_OF_ENEMIES = 3;
 		public static readonly Dictionary<int, int> ACHIEVEMENT_CAMPAIGN_KILLS = new Dictionary<int, int> {
-			{1,ACHIEVEMENT_UNHARMED_LEVEL_FINISH_QUANTITY},
+			{1,15},
 			{2,20},
 			{3,25}
 		};
