@@ -159,7 +159,7 @@ namespace peldador.Cydevex {
 				return Direction.West;
 			}
 		}
-		public static Direction GetDirectionFromAngleFor4Directions(float angleInRadians) {
+		public static Direction GetDirectionFromAngleFor8Directions(float angleInRadians) {
 			float normalizedAngleInRadians = angleInRadians.NormalizeAngleInRadians();
 			if (normalizedAngleInRadians >= EAST_ANGLE_INTERVAL.Minimum || normalizedAngleInRadians < EAST_ANGLE_INTERVAL.Maximum) {
 				return Direction.East;
