@@ -124,10 +124,10 @@ namespace peldador.Cydevex.Traps
 
 					// The stone hit sound plays only for colliders on one of these layers; the
 					// particle effect above plays either way.
-					if ((collision.collider.gameObject.layer == 10) ||
-						 (collision.collider.gameObject.layer == 13) ||
-						 (collision.collider.gameObject.layer == 20) ||
-						 (collision.collider.gameObject.layer == 24))
+					if ((collision.collider.gameObject.layer == Constants.LayerNumbers.ALLIED_WEAPON) ||
+						 (collision.collider.gameObject.layer == Constants.LayerNumbers.ALLIED_WEAPON_SCENE) ||
+						 (collision.collider.gameObject.layer == Constants.LayerNumbers.TRAP_PROJECTILE) ||
+						 (collision.collider.gameObject.layer == Constants.LayerNumbers.PROJECTILE_SCENE))
 					{
 						SoundManager.PlayStoneHit(transform.position);
 					}
