@@ -82,7 +82,7 @@ namespace peldador.Cydevex.AreaManagement
 		{
 			get
 			{
-				return this._minimumAreaHeight * 1.414f;
+				return this._minimumAreaHeight * Constants.CAMERA_Y_DISTORTION;
 			}
 		}
 		
