@@ -127,8 +127,7 @@ namespace peldador.Cydevex.Traps
 			mSpikeAnimator = GetComponentInChildren<Animator>();
 
 			// The base builds the snapshot after the components above are cached.
-			var snapshot = base.InternalAwake();
-			return snapshot;
+			return base.InternalAwake();
 		}
 
 		#endregion
