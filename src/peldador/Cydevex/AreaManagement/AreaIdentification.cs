@@ -115,9 +115,7 @@ namespace peldador.Cydevex.AreaManagement
 		
 		public override string ToString()
 		{
-			string areaLabel = string.Format(AREA_LABEL_FORMAT, this.XStartIndex, this.XEndIndex, this.YStartIndex, this.YEndIndex);
-			
-			return areaLabel;
+			return string.Format(AREA_LABEL_FORMAT, this.XStartIndex, this.XEndIndex, this.YStartIndex, this.YEndIndex);
 		}
 	}
 }
