@@ -36,15 +36,13 @@ namespace peldador.Cydevex.AreaManagement
         
         public override Bounds CalculateBounds()
         {
-            var mapSize = peldador.tk2d.Tk2dTileMapExtensions.GetSize(this.TileMap);
+            var mapSize = this.TileMap.GetSize();
 
             var singleTileSize = this.TileMap.GetScaledTileSize();
 			
 			var containerMinPoint = new Vector3(this.TileMap.transform.position.x - singleTileSize.x / 2, this.TileMap.transform.position.y, this.TileMap.transform.position.z - singleTileSize.y / 2);
 
-            var containerBounds = new Bounds(containerMinPoint + mapSize / 2, mapSize);
-			
-			return containerBounds;
+            return new Bounds(containerMinPoint + mapSize / 2, mapSize);
         }
 
         public override GroundType GetGroundType(Vector3 position)
