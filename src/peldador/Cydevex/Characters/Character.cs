@@ -124,13 +124,7 @@ namespace peldador.Cydevex.Characters
 			get { return transform.parent; }
 			set
 			{
-				bool lParentChanged = false;
 				if (transform.parent != value)
-				{
-					lParentChanged = true;
-				}
-
-				if (lParentChanged)
 				{
 					transform.parent = value;
 				
