@@ -33,9 +33,7 @@ namespace peldador.Cydevex.Characters
 
 		protected override void MoveRigidbodyPosition(Vector3 newPosition)
 		{
-			Area lStage = mCurrentArea;
-
-			Bounds lAreaBounds = lStage.Bounds;
+			Bounds lAreaBounds = mCurrentArea.Bounds;
 			Bounds lColliderBounds = SceneColliderContainer.Collider.bounds;
 
 			newPosition.x = Mathf.Clamp(newPosition.x, lAreaBounds.min.x + lColliderBounds.extents.x,
