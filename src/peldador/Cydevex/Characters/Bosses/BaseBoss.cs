@@ -59,9 +59,7 @@ namespace peldador.Cydevex.Characters.Bosses
         {
             get
             {
-                int maxLifePoints = Configuration.Life;
-
-                return maxLifePoints;
+                return Configuration.Life;
             }
         }
         #endregion
