@@ -155,7 +155,7 @@ namespace peldador.Cydevex.Characters.Bosses
         {
             SocialNetwork.ReportAchievement(BeatAchievement);
 
-            if (InventoryManager.Datasource.SelectedMainCharacterSkin == 0 &&
+            if (InventoryManager.Datasource.SelectedMainCharacterSkin == MainCharacterSkins.Default &&
                 InventoryManager.Datasource.SelectedFishingRodSkin == EquippedItem.FishingRod && 
                 InventoryManager.Datasource.SelectedHookSkin == EquippedHook.Hook)
             {
