@@ -67,7 +67,6 @@ namespace peldador.Cydevex.Characters.Bosses {
 			BoxCollider porjectedCollider = mColliderProjector.CreatedCollider;
 			Collider sceneColliderCharacter = mCharacterToPursue.SceneColliderContainer.Collider;
 			Bounds porjectedColliderBounds = porjectedCollider.bounds;
-			Bounds sceneColliderCharacterBounds = sceneColliderCharacter.bounds;
 			bool containsCharacter = sceneColliderCharacter.enabled && porjectedColliderBounds.ContainsXAndZOnly(mCharacterToPursue.Position);
 			if (containsCharacter) {
 				bool hasBeenHit = mCharacterToPursue.OnCharacterHit(this.transform, porjectedCollider, mDamage);
