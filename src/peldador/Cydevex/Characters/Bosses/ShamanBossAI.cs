@@ -415,7 +415,7 @@ namespace peldador.Cydevex.Characters.Bosses {
 			}, shamanBoss);
 		}
 		private void DoShamanAction(Action<ShamanBoss> action, ShamanBoss shamanBoss) {
-			bool added = mShamansDoingAction.Add(shamanBoss);
+			mShamansDoingAction.Add(shamanBoss);
 			action(shamanBoss);
 		}
 		#endregion
@@ -466,7 +466,7 @@ namespace peldador.Cydevex.Characters.Bosses {
 			}
 		}
 		private void OnShamanBossActionEnded(ShamanBoss shamanBoss) {
-			bool removed = mShamansDoingAction.Remove(shamanBoss);
+			mShamansDoingAction.Remove(shamanBoss);
 			if (mShamansDoingAction.Count == 0) {
 				this.SortClockMovement();
 			}
@@ -501,11 +501,11 @@ namespace peldador.Cydevex.Characters.Bosses {
 			CurrentMultiplicationAnimationPart = MultiplicationAnimationPart.GoToClockPosition;
 		}
 		private void OnShamanBossCopyDisappearanceStarted(ShamanBoss shamanBoss) {
-			bool added = mDisappearingShamans.Add(shamanBoss);
+			mDisappearingShamans.Add(shamanBoss);
 			this.RemoveActiveShaman(shamanBoss);
 		}
 		private void OnShamanBossCopyDisappearanceEnded(ShamanBoss shamanBoss) {
-			bool removed = mDisappearingShamans.Remove(shamanBoss);
+			mDisappearingShamans.Remove(shamanBoss);
 		}
 		private void OnShamanBossDeath(Character character) {
 			this.RemoveActiveShaman((ShamanBoss)character);
