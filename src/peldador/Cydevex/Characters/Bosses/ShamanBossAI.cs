@@ -190,10 +190,8 @@ namespace peldador.Cydevex.Characters.Bosses {
 							activeBoss.YLocalPosition = initialYOffsetPosition + yOffsetPositionClampedToCurrentTime;
 						}
 
-						Func<bool> hasEndedAnimation = delegate() {
-							return mMultiplicationAnimationCurrentTime >= totalAnimationTime;
-						};
-						if (hasEndedAnimation()) {
+						bool hasEndedAnimation = mMultiplicationAnimationCurrentTime >= totalAnimationTime;
+						if (hasEndedAnimation) {
 							if (CurrentMultiplicationAnimationPart == MultiplicationAnimationPart.Climb) {
 								CurrentMultiplicationAnimationPart = MultiplicationAnimationPart.GoToCenter;
 								foreach (ShamanBoss activeBoss in mActiveBosses) {
