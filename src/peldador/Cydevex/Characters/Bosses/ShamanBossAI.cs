@@ -438,7 +438,7 @@ namespace peldador.Cydevex.Characters.Bosses {
 			return PlacesPositions[GetShamanPlaceIndex(shaman)];
 		}
 		private void SetShamanIdle(ShamanBoss shamanBoss) {
-			shamanBoss.StateMachine.SetState("Idle");
+			shamanBoss.StateMachine.SetState(CharacterStates.IDLE_STATE);
 		}
 		private void AddActiveShaman(ShamanBoss shamanBoss) {
 			mActiveBosses.Add(shamanBoss);
