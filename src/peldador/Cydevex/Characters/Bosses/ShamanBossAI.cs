@@ -280,13 +280,13 @@ namespace peldador.Cydevex.Characters.Bosses {
 			return actionToSort[0];
 		}
 		private int SortNumberOfQuadrantsToMove() {
-			float totalBossRandomAttackResults = 0;
+			float totalChanceToMove = 0;
 			for (int cont = 1; cont <= PlacesInRadians.Length; ++cont) {
 				float chanceToMoveCont = Configuration.ChanceToMoveNQuadrants[cont];
-				totalBossRandomAttackResults += chanceToMoveCont;
+				totalChanceToMove += chanceToMoveCont;
 			}
 
-			float randomNumber = UnityEngine.Random.Range(0, totalBossRandomAttackResults);
+			float randomNumber = UnityEngine.Random.Range(0, totalChanceToMove);
 			float chanceCounter = 0;
 			for (int cont = 1; cont <= PlacesInRadians.Length; ++cont) {
 				float chanceToMoveCont = Configuration.ChanceToMoveNQuadrants[cont];
