@@ -364,10 +364,10 @@ namespace peldador.Cydevex.Characters.Bosses {
 			mCircularMovementCurrentTime = 0;
 			mCircularMovementTotalTime = Configuration.TimeToTravelAQuadrant * mNumberOfQuadrantsToMove;
 
-			foreach (ShamanBoss shamanBosses in mActiveBosses) {
-				shamanBosses.StateMachine.SetState(ShamanBossStates.WALKING_AROUND);
+			foreach (ShamanBoss shamanBoss in mActiveBosses) {
+				shamanBoss.StateMachine.SetState(ShamanBossStates.WALKING_AROUND);
 
-				int lastIndex = mShamansAndPlaces[shamanBosses];
+				int lastIndex = mShamansAndPlaces[shamanBoss];
 				float currentClockAngleInRadians = this.PlacesInRadians[lastIndex];
 				int finalPlaceIndex;
 				float offsetInRadians;
@@ -397,12 +397,12 @@ namespace peldador.Cydevex.Characters.Bosses {
 					}
 				}
 
-				if (!shamanBosses.IsCopy) {
-					shamanBosses.SendMessage("OnMoveStart", SendMessageOptions.RequireReceiver);
+				if (!shamanBoss.IsCopy) {
+					shamanBoss.SendMessage("OnMoveStart", SendMessageOptions.RequireReceiver);
 				}
 
 				ShamanBossAngleMovementData shamanBossAngleMovementData = new ShamanBossAngleMovementData(currentClockAngleInRadians, offsetInRadians, lastIndex, finalPlaceIndex);
-				mShamansAndMovementData[shamanBosses] = shamanBossAngleMovementData;
+				mShamansAndMovementData[shamanBoss] = shamanBossAngleMovementData;
 			}
 		}
 		private void DoShamanRangedAttack(ShamanBoss shamanBoss) {
