@@ -489,10 +489,10 @@ namespace peldador.Cydevex.Characters.Bosses {
 			List<int> shuffledCopyPlaces = new List<int>(IEnumerableExtensions.Range(0, this.PlacesInRadians.Length));
 			foreach (ShamanBoss boss in mActiveBosses) {
 				int randomIndex = UnityEngine.Random.Range(0, shuffledCopyPlaces.Count);
-				int randomShaman = shuffledCopyPlaces[randomIndex];
+				int randomPlace = shuffledCopyPlaces[randomIndex];
 				shuffledCopyPlaces.RemoveAt(randomIndex);
-				this.SetShamanPlaceIndex(boss, randomShaman);
-				Vector3 lookingDirection = this.PlacesPositions[randomShaman] - boss.Position;
+				this.SetShamanPlaceIndex(boss, randomPlace);
+				Vector3 lookingDirection = this.PlacesPositions[randomPlace] - boss.Position;
 				boss.CurrentLookingDirection = DirectionExtensions.GetDirectionFromOffset(lookingDirection);
 				boss.PlayMovingAnimation();
 			}
