@@ -853,12 +853,12 @@ namespace peldador.Cydevex.Characters
 			SocialNetwork.ReportAchievement(Achievements.Achievement12);
 
 			int lNumberOfHookPulls = SaveManager.GetNumberOfHookPulls();
-			if (lNumberOfHookPulls < 100)
+			if (lNumberOfHookPulls < Constants.ACHIEVEMENT_HOOK_PULL_QUANTITY)
 			{
 				lNumberOfHookPulls++;
 				SaveManager.SetNumberOfHookPulls(lNumberOfHookPulls);
 
-				if (lNumberOfHookPulls >= 100)
+				if (lNumberOfHookPulls >= Constants.ACHIEVEMENT_HOOK_PULL_QUANTITY)
 				{
 					SocialNetwork.ReportAchievement(Achievements.Achievement13);
 				}
