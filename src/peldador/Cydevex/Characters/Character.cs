@@ -690,12 +690,12 @@ namespace peldador.Cydevex.Characters
 
 				SocialNetwork.ReportAchievement(Achievements.Achievement14);
 				int lNumberOfHatchTravels = SaveManager.GetNumberOfHatchTravels();
-				if (lNumberOfHatchTravels < 100)
+				if (lNumberOfHatchTravels < Constants.ACHIEVEMENT_HATCH_TRAVEL_QUANTITY)
 				{
 					lNumberOfHatchTravels++;
 					SaveManager.SetNumberOfHatchTravels(lNumberOfHatchTravels);
 
-					if (lNumberOfHatchTravels >= 100)
+					if (lNumberOfHatchTravels >= Constants.ACHIEVEMENT_HATCH_TRAVEL_QUANTITY)
 					{
 						SocialNetwork.ReportAchievement(Achievements.Achievement15);
 					}
