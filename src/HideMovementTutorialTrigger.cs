@@ -6,8 +6,8 @@ public class HideMovementTutorialTrigger : MonoBehaviour
 {
 	private void OnTriggerEnter(Collider collider)
 	{
-		ColliderContainer component = collider.GetComponent<ColliderContainer>();
-		if (component != null && component.Owner is MainCharacter)
+		ColliderContainer colliderContainer = collider.GetComponent<ColliderContainer>();
+		if (colliderContainer != null && colliderContainer.Owner is MainCharacter)
 		{
 			OnScreenController.SetMovementTutorialActivation(false);
 		}
