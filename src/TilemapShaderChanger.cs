@@ -20,10 +20,10 @@ public class TilemapShaderChanger : MonoBehaviour
 
 	private void SetShader(string shaderPath)
 	{
-		tk2dTileMap component = base.GetComponent<tk2dTileMap>();
-		if (component != null)
+		tk2dTileMap tileMap = base.GetComponent<tk2dTileMap>();
+		if (tileMap != null)
 		{
-			GameObject renderData = component.renderData;
+			GameObject renderData = tileMap.renderData;
 			Shader shader = Shader.Find(shaderPath);
 			renderData.GetComponentsInChildren<Renderer>().ForEach(delegate(Renderer renderer)
 			{
