@@ -66,8 +66,7 @@ public class HookLineRenderer_ManualTestMode : MonoBehaviour
     private float ConvertXToZeroBasedTwoPiInterval(float x)
     {
         var xWithoutCharacterOffset = x - mInitialPos.x;        
-        var val = (xWithoutCharacterOffset * GetPiBasedIntervalMaxValue()) / (mFinalPos - mInitialPos).magnitude;
-        return val;
+        return (xWithoutCharacterOffset * GetPiBasedIntervalMaxValue()) / (mFinalPos - mInitialPos).magnitude;
     }
 
     private float ApplyWaveDecayOnY(float y, float normalizedX)
