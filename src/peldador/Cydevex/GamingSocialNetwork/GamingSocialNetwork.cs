@@ -143,9 +143,9 @@ namespace peldador.Cydevex.GamingSocialNetwork {
         }
 
         public static void TryRegisterLevel(LevelIdentification levelIdentification) {
-            if (sPassedLevels.Count < 15 && sPassedLevels.Add(levelIdentification)) {
+            if (sPassedLevels.Count < Constants.ACHIEVEMENT_UNHARMED_LEVEL_FINISH_QUANTITY && sPassedLevels.Add(levelIdentification)) {
                 SaveManager.SetLevelsFinishedUnharmed(sPassedLevels.ToArray());
-                if (sPassedLevels.Count >= 15) {
+                if (sPassedLevels.Count >= Constants.ACHIEVEMENT_UNHARMED_LEVEL_FINISH_QUANTITY) {
                     SocialNetwork.ReportAchievement(Achievements.Achievement21);
                 }
             }
