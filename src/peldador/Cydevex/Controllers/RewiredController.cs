@@ -45,16 +45,16 @@ namespace peldador.Cydevex.Controllers {
 			
 		public Vector2 WalkJoystickOffset {
 			get {
-				float x = mPlayer.GetAxis (0);
-				float y = mPlayer.GetAxis (1); 
+				float x = mPlayer.GetAxis (RewiredActions.Default_Move_Horizontal);
+				float y = mPlayer.GetAxis (RewiredActions.Default_Move_Vertical); 
 				return new Vector2 (x, y);
 			}
 		}
 
 		public Vector2 FishingJoystickOffset {
 			get {
-				float x = mPlayer.GetAxis (2); 
-				float y = mPlayer.GetAxis (3);
+				float x = mPlayer.GetAxis (RewiredActions.Default_Fishing_Aim_Horizontal); 
+				float y = mPlayer.GetAxis (RewiredActions.Default_Fishing_Aim_Vertical);
 				return new Vector2 (x, y);
 			}
 		}
