@@ -11,21 +11,21 @@ namespace peldador.Cydevex.Controllers {
 		private const string CUSTOM_CONTROLLER_TAG = "TouchController";
 
 		private static class Actions {
-			public const int ATTACK = 4;
-			public const int AIM = 6;
-			public const int COMMIT = 10;
-			public const int BACK = 11;
-			public const int PAUSE = 12;
-			public const int UP = 13;
-			public const int DOWN = 14;
-			public const int RIGHT = 15;
-			public const int LEFT = 16;
-			public const int TAB_BACK = 18;
-			public const int TAB_NEXT = 19;
-			public const int SETTINGS = 20;
-			public const int X_TO_PLAY = 21;
-			public const int ANY_GAMEPAD_BTN = 22;
-			public const int CANCEL_CAST = 23;
+			public const int ATTACK = RewiredActions.Default_Attack;
+			public const int AIM = RewiredActions.Default_Aim;
+			public const int COMMIT = RewiredActions.UI_Commit;
+			public const int BACK = RewiredActions.UI_Back;
+			public const int PAUSE = RewiredActions.UI_Pause;
+			public const int UP = RewiredActions.UI_Up;
+			public const int DOWN = RewiredActions.UI_Down;
+			public const int RIGHT = RewiredActions.UI_Right;
+			public const int LEFT = RewiredActions.UI_Left;
+			public const int TAB_BACK = RewiredActions.UI_TabBack;
+			public const int TAB_NEXT = RewiredActions.UI_TabNext;
+			public const int SETTINGS = RewiredActions.UI_Settings;
+			public const int X_TO_PLAY = RewiredActions.UI_XToPlay;
+			public const int ANY_GAMEPAD_BTN = RewiredActions.UI_AnyGamepadBtn;
+			public const int CANCEL_CAST = RewiredActions.Default_CancelCast;
 		}
 
 		private Player mPlayer;
