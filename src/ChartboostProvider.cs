@@ -92,7 +92,7 @@ public class ChartboostProvider : IAdProvider, IInterstitialProvider, IVideoProv
         }
     }
 
-    private void HandleDidDisplayRewardedVideo(CBLocation obj)
+    private void HandleDidDisplayRewardedVideo(CBLocation location)
     {
         if (VideoStarted != null)
         {
@@ -100,7 +100,7 @@ public class ChartboostProvider : IAdProvider, IInterstitialProvider, IVideoProv
         }
     }
 
-    private void HandleDidCloseRewardedVideo(CBLocation obj)
+    private void HandleDidCloseRewardedVideo(CBLocation location)
     {
         if (VideoFinished != null)
         {
@@ -108,7 +108,7 @@ public class ChartboostProvider : IAdProvider, IInterstitialProvider, IVideoProv
         }
     }
 
-    private void HandleDidCompleteRewardedVideo(CBLocation arg1, int completionStatus)
+    private void HandleDidCompleteRewardedVideo(CBLocation location, int completionStatus)
     {
         if (VideoResult != null)
         {
