@@ -24,9 +24,9 @@ public class VungleProvider : IAdProvider, IVideoProvider
         Debug.Log("VUNGLE INITIALIZED");
     }
 
-    void HandleLogEvent(string obj)
+    void HandleLogEvent(string message)
     {
-        Debug.Log("Vungle Log Event Garnotec: " + obj);
+        Debug.Log("Vungle Log Event Garnotec: " + message);
     }
 
     private void HandleAdStarted()
@@ -37,7 +37,7 @@ public class VungleProvider : IAdProvider, IVideoProvider
         }
     }
 
-    private void HandleAdFinished(AdFinishedEventArgs obj)
+    private void HandleAdFinished(AdFinishedEventArgs args)
     {
         if (VideoFinished != null)
         {
@@ -46,11 +46,11 @@ public class VungleProvider : IAdProvider, IVideoProvider
 
         if (VideoResult != null)
         {
-            VideoResult(this, new AdsMediator.VideoResultEventArgs(obj.IsCompletedView));
+            VideoResult(this, new AdsMediator.VideoResultEventArgs(args.IsCompletedView));
         }
     }
 
-    private void HandleAdReady(bool obj)
+    private void HandleAdReady(bool isAdPlayable)
     {
         Debug.Log("Vungle Ad Ready Event Shot");
         mIsAdCached = true;
