@@ -87,11 +87,11 @@ namespace peldador.Cydevex.Controllers {
 			return joystick.name.Contains (APPLE_TV_IDENTIFIER);
 		}
 
-		private void OnControllerConnectedEvent(ControllerStatusChangedEventArgs obj) {
+		private void OnControllerConnectedEvent(ControllerStatusChangedEventArgs args) {
 			EvaluateTouchNecessity ();
 		}
 
-		private void OnControllerDisconnectedEvent(ControllerStatusChangedEventArgs obj) {
+		private void OnControllerDisconnectedEvent(ControllerStatusChangedEventArgs args) {
 			EvaluateTouchNecessity ();
 		}
 
