@@ -57,8 +57,8 @@ namespace peldador.Cydevex.GamingSocialNetwork {
         }
 
         public static void Account(int campaignId, int enemyId) {
-            ChapterAccounter levelAccounter = sChapters[campaignId];
-            if (levelAccounter.IncrementCount(enemyId)) {
+            ChapterAccounter chapterAccounter = sChapters[campaignId];
+            if (chapterAccounter.IncrementCount(enemyId)) {
                 var achievement = Constants.ACHIEVEMENT_CAMPAIGN_KILLS_IDS[campaignId];
                 SocialNetwork.ReportAchievement(achievement);
             }
