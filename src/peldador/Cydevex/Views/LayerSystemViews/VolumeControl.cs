@@ -60,31 +60,31 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 		{
 			if(mSelectableItemContainerView.IsShowingSelector)
 			{
-				float? upkeep = null;
+				float? increment = null;
 
 				if(ControllerManager.TestCommandUp("LEFT"))
 				{
-					upkeep = -0.1f;
+					increment = -SLIDER_INCREMENT_PER_JOYSTICK;
 				}
 				
 				if(ControllerManager.TestCommandUp("RIGHT"))
 				{
-					upkeep = 0.1f;
+					increment = SLIDER_INCREMENT_PER_JOYSTICK;
 				}
 
-				if(upkeep.HasValue)
+				if(increment.HasValue)
 				{
 					var current = mSelectableItemContainerView.CurrentSelectedIndex;
 					
 					if(current == mSoundEffectSliderIndex)
 					{
-						mSoundEffectSlider.SelectedValue += upkeep.Value;
+						mSoundEffectSlider.SelectedValue += increment.Value;
 						mSelectableItemContainerView.RefreshSelectorPosition();
 					}
 
 					if(current == mMusicSliderIndex)
 					{
-						mMusicSlider.SelectedValue += upkeep.Value;
+						mMusicSlider.SelectedValue += increment.Value;
 						mSelectableItemContainerView.RefreshSelectorPosition();					
 					}
 				}
