@@ -147,7 +147,6 @@ namespace peldador.Cydevex.Views.LayerSystemViews
         private void EvaluateArrowsAppearance()
         {
             int campaign = mLevelSelectHUDViewDatapack.CampaignId;
-            int levelIndex = mLevelSelectContainer.SelectedLevelIndex;
 
             mIsBackButtonVisible = campaign > 1;
             mIsAdvanceButtonVisible = campaign < 3 && SaveManager.IsLevelBeaten(mLastLevelIdentification);
