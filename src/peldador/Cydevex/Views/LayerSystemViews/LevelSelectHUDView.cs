@@ -149,7 +149,7 @@ namespace peldador.Cydevex.Views.LayerSystemViews
             int campaign = mLevelSelectHUDViewDatapack.CampaignId;
 
             mIsBackButtonVisible = campaign > 1;
-            mIsAdvanceButtonVisible = campaign < 3 && SaveManager.IsLevelBeaten(mLastLevelIdentification);
+            mIsAdvanceButtonVisible = campaign < Constants.LAST_CAMPAIGN_INDEX && SaveManager.IsLevelBeaten(mLastLevelIdentification);
 
             _backButton.SetActive(mIsBackButtonVisible);
             _advanceButton.SetActive(mIsAdvanceButtonVisible);
