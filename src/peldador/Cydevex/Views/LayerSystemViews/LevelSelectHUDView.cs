@@ -229,12 +229,12 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 
             if (joystickAssigned)
             {
-                string settingsKey = onlyAppleTV ? "PRESS_MENU" : "PRESS_PAUSE";
-                string settingsText = LocalizationManager.GetText("UI", settingsKey);
-                TextMeshFormatter.FormatTextMeshFollowingTemplate(mSettingsHintContainer, settingsText, mSettingsHintTemplate);
-                settingsKey = "PRESS_B";
-                settingsText = LocalizationManager.GetText("UI", settingsKey);
-                TextMeshFormatter.FormatTextMeshFollowingTemplate(mQuitHintContainer, settingsText, mQuitHintTemplate);
+                string hintKey = onlyAppleTV ? "PRESS_MENU" : "PRESS_PAUSE";
+                string hintText = LocalizationManager.GetText("UI", hintKey);
+                TextMeshFormatter.FormatTextMeshFollowingTemplate(mSettingsHintContainer, hintText, mSettingsHintTemplate);
+                hintKey = "PRESS_B";
+                hintText = LocalizationManager.GetText("UI", hintKey);
+                TextMeshFormatter.FormatTextMeshFollowingTemplate(mQuitHintContainer, hintText, mQuitHintTemplate);
             }
         }
 
