@@ -225,9 +225,9 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 
 				if (showVideoBtn)
 				{
-					var valAnotherVideo = LocalizationManager.GetText("UI", "ALL_VIDEOS_RECHARGED");
+					var allVideosRecharged = LocalizationManager.GetText("UI", "ALL_VIDEOS_RECHARGED");
 					
-					mAnotherVideoTextMesh.text = TextMeshFormatter.FormatTextMeshFollowingTemplate(mAnotherVideoContainer, valAnotherVideo, mAnotherVideoTemplate);
+					mAnotherVideoTextMesh.text = TextMeshFormatter.FormatTextMeshFollowingTemplate(mAnotherVideoContainer, allVideosRecharged, mAnotherVideoTemplate);
 				}
 			}
 
