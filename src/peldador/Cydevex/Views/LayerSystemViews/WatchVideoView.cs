@@ -239,7 +239,7 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 			float width = _videoIndicatorTemplate.GetSize().x;
 			for (int i = 0; i < 5; i++)
 			{
-				GameObject videoCooldownObj = (GameObject)Instantiate(_videoIndicatorTemplate);
+				GameObject videoCooldownObj = Instantiate(_videoIndicatorTemplate);
 				videoCooldownObj.transform.parent = _videoIndicatorTemplate.transform.parent;
 				videoCooldownObj.transform.position = new Vector3(
 					_videoIndicatorTemplate.transform.position.x + (width + VIDEO_INDICATORS_SPACING) * i,
