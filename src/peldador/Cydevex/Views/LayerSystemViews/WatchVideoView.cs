@@ -322,17 +322,17 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 		}
 
 		//see: http://forum.unity3d.com/threads/168603-Public-void-OnApplicationSuspend()-OnApplicationPause(true)-problem
-		void OnApplicationPause(bool value)
+		void OnApplicationPause(bool pauseStatus)
 		{
-			if(!value)
+			if(!pauseStatus)
 			{
 				RefreshView();
 			}
 		}
 
-		void OnApplicationFocus(bool value)
+		void OnApplicationFocus(bool hasFocus)
 		{
-			if(value)
+			if(hasFocus)
 			{
 				RefreshView();
 			}
