@@ -237,7 +237,7 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 		private void CreateVideoIndicators()
 		{
 			float width = _videoIndicatorTemplate.GetSize().x;
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < AdsMediator.VIDEO_LIMIT_QTT; i++)
 			{
 				GameObject videoCooldownObj = Instantiate(_videoIndicatorTemplate);
 				videoCooldownObj.transform.parent = _videoIndicatorTemplate.transform.parent;
@@ -347,7 +347,7 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 					mVideoCooldownIndicators[i].UpdateProgress(1f);
 				}
 				UpdateCurrentRechargingIndicator();
-				for (int i = AdsMediator.Instance.BufferedNumberOfAvailableVideos + 1; i < 5; i++)
+				for (int i = AdsMediator.Instance.BufferedNumberOfAvailableVideos + 1; i < AdsMediator.VIDEO_LIMIT_QTT; i++)
 				{
 					mVideoCooldownIndicators[i].UpdateProgress(0);
 				}
@@ -356,9 +356,9 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 
 		private void UpdateCurrentRechargingIndicator()
 		{
-			if (AdsMediator.Instance.BufferedNumberOfAvailableVideos != 5)
+			if (AdsMediator.Instance.BufferedNumberOfAvailableVideos != AdsMediator.VIDEO_LIMIT_QTT)
 			{
-				mVideoCooldownIndicators[AdsMediator.Instance.BufferedNumberOfAvailableVideos].UpdateProgress((18000f - AdsMediator.Instance.VideoRechargeRemainingTimeInSeconds) / 18000f);
+				mVideoCooldownIndicators[AdsMediator.Instance.BufferedNumberOfAvailableVideos].UpdateProgress((AdsMediator.VIDEO_RECHARGING_TIME_SECONDS - AdsMediator.Instance.VideoRechargeRemainingTimeInSeconds) / AdsMediator.VIDEO_RECHARGING_TIME_SECONDS);
 				
 				var nextVideo = LocalizationManager.GetText("UI", "NEXT_VIDEO_IN");
 				var remainingTime = GetTruncatedHours(AdsMediator.Instance.VideoRechargeRemainingTimeInSeconds) + "h" + (GetTruncatedMinutes(AdsMediator.Instance.VideoRechargeRemainingTimeInSeconds)).ToString("00");
