@@ -172,17 +172,17 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 			var maxValue = Enum.GetValues(typeof(TouchMovementControllerTypes)).Cast<TouchMovementControllerTypes>().Last();
 			var current = SaveManager.GetCurrentTouchMovementControllerType();
 
-			int value;
+			int nextValue;
 			if(current == maxValue)
 			{
-				value = 0;
+				nextValue = 0;
 			}
 			else
 			{
-				value = (int)current + 1;
+				nextValue = (int)current + 1;
 			}
 
-			SaveManager.SetCurrentTouchMovementControllerType((TouchMovementControllerTypes)value);
+			SaveManager.SetCurrentTouchMovementControllerType((TouchMovementControllerTypes)nextValue);
 
 			RefreshJoystickSprite();
 		}
