@@ -19,7 +19,7 @@ namespace peldador.Cydevex.Snapshots
 
 		public void Recover()
 		{
-			Vector3 lParentScale = mTransform.parent != null ? GetGlobalScale(mTransform.parent) : new Vector3(1, 1, 1);
+			Vector3 lParentScale = mTransform.parent != null ? GetGlobalScale(mTransform.parent) : Vector3.one;
 
 			mTransform.localScale = new Vector3(Divide(mScale.x, lParentScale.x), Divide(mScale.y, lParentScale.y),
 				Divide(mScale.z, lParentScale.z));
