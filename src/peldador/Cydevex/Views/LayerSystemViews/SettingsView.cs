@@ -120,14 +120,14 @@ namespace peldador.Cydevex.Views.LayerSystemViews
 			RegisterButtonAction(_creditsButton.name, gameobject => {
 				SoundManager.PlayGenericButtonDown();
 			}, gameobject =>{
-				LoadingManager.LoadAnotherScene("Credits", null, null);
+				LoadingManager.LoadAnotherScene(Constants.SceneNames.CREDITS, null, null);
 				SoundManager.PlayGenericButtonUp();
 			});
 
 			RegisterButtonAction(_cinematicButton.name, gameobject => {
 				SoundManager.PlayGenericButtonDown();
 			}, gameobject =>{
-				LoadingManager.LoadAnotherScene("Cinematics", null, CutsceneType.Intro);
+				LoadingManager.LoadAnotherScene(Constants.SceneNames.CINEMATICS, null, CutsceneType.Intro);
 				SoundManager.PlayGenericButtonUp();
 			});
 
